@@ -12,5 +12,32 @@ namespace BelnoBex.Quamerio.VatSpy.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(global::BelnoBex.Quamerio.VatSpy.Core.Constants.QUAMERIO_NETWORK_STATUS_URL)]
+        public string NetworkStatusUrl {
+            get {
+                return ((string)(this["NetworkStatusUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://vatspy.example/updates/version.json")]
+        public string VersionCheckUrl {
+            get {
+                return ((string)(this["VersionCheckUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://vatspy.example/updates/data.json")]
+        public string DataUpdateUrl {
+            get {
+                return ((string)(this["DataUpdateUrl"]));
+            }
+        }
     }
 }

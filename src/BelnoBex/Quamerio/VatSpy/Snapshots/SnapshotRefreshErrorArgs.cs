@@ -1,38 +1,38 @@
 using System;
 
-namespace VATSpy
+namespace BelnoBex.Quamerio.VatSpy.Snapshots
 {
     /// <summary>
     /// Fields a constructor does not take keep their defaults: Message and Server stay null, and
     /// LastUpdated stays DateTime.MinValue.
     /// </summary>
-    public class DataRefreshErrorArgs
+    public class SnapshotRefreshErrorArgs
     {
-        public DataRefreshErrorType Type;
+        public SnapshotRefreshErrorType Type;
         public String Message;
-        public DataServer Server;
+        public String Server;
         public DateTime LastUpdated;
 
-        public DataRefreshErrorArgs(DataRefreshErrorType type)
+        public SnapshotRefreshErrorArgs(SnapshotRefreshErrorType type)
         {
             Type = type;
         }
 
-        public DataRefreshErrorArgs(DataRefreshErrorType type, String message, DataServer server)
+        public SnapshotRefreshErrorArgs(SnapshotRefreshErrorType type, String message, String server)
         {
             Type = type;
             Message = message;
             Server = server;
         }
 
-        public DataRefreshErrorArgs(DataRefreshErrorType type, DataServer server, DateTime lastUpdated)
+        public SnapshotRefreshErrorArgs(SnapshotRefreshErrorType type, String server, DateTime lastUpdated)
         {
             Type = type;
             Server = server;
             LastUpdated = lastUpdated;
         }
 
-        public DataRefreshErrorArgs(DataRefreshErrorType type, String message, DataServer server, DateTime lastUpdated)
+        public SnapshotRefreshErrorArgs(SnapshotRefreshErrorType type, String message, String server, DateTime lastUpdated)
         {
             Type = type;
             Message = message;
