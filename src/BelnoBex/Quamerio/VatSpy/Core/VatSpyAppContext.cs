@@ -5,8 +5,9 @@ using System.Windows.Forms;
 namespace BelnoBex.Quamerio.VatSpy.Core
 {
     /// <summary>
-    /// The message loop is tied to the main form: closing the startup form does not end the
-    /// application, while closing the main form calls ExitThread.
+    /// The message loop is tied to the main form: closing the main form calls ExitThread. The
+    /// startup form ends the application only when it closes before the main form was shown,
+    /// i.e. after a data or coastline load error.
     /// </summary>
     internal class VatSpyAppContext : ApplicationContext
     {
@@ -19,7 +20,15 @@ namespace BelnoBex.Quamerio.VatSpy.Core
 
             mMainForm.FormClosed += new FormClosedEventHandler(MainForm_FormClosed);
 
-            formFactory.CreateStartupForm().Show();
+            var startupForm = formFactory.CreateStartupForm();
+            startupForm.FormClosed += new FormClosedEventHandler(StartupForm_FormClosed);
+            startupForm.Show();
+        }
+
+        private void StartupForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (!mMainForm.Visible)
+                ExitThread();
         }
 
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)

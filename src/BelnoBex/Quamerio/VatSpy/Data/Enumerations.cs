@@ -29,7 +29,8 @@ namespace BelnoBex.Quamerio.VatSpy.Data {
         APP,
         DEP,
         CTR,
-        FSS
+        FSS,
+        NONE
     }
 
     /// <summary>

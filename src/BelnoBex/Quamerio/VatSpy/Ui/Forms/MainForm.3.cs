@@ -7,8 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using BelnoBex.Quamerio.VatSpy.Data;
-using BelnoBex.Quamerio.VatSpy.Log;
-using BelnoBex.Quamerio.VatSpy.Net;
 using BelnoBex.Quamerio.VatSpy.Ui.Map;
 
 namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
@@ -379,7 +377,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             var controllerCount = 0;
             foreach (var atc in mSnapshotManager.CurrentSnapshot.Atc.Values)
             {
-                if (atc.Facility == Facility.Observer)
+                if (atc.Facility == Facility.OBS)
                 {
                     continue;
                 }
@@ -405,7 +403,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             GridObservers.Rows.Clear();
             foreach (var atc in mSnapshotManager.CurrentSnapshot.Atc.Values)
             {
-                if (atc.Facility != Facility.Observer)
+                if (atc.Facility != Facility.OBS)
                 {
                     continue;
                 }
@@ -457,7 +455,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             var controllerCount = 0;
             foreach (var atc in mSnapshotManager.CurrentSnapshot.Atc.Values)
             {
-                if (atc.Facility == Facility.Observer)
+                if (atc.Facility == Facility.OBS)
                 {
                     continue;
                 }
@@ -528,7 +526,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             var controllerCount = 0;
             foreach (var atc in mSnapshotManager.CurrentSnapshot.Atc.Values)
             {
-                if (atc.Facility == Facility.Observer)
+                if (atc.Facility == Facility.OBS)
                 {
                     continue;
                 }
@@ -612,7 +610,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             }
             foreach (var atc in mSnapshotManager.CurrentSnapshot.Atc.Values)
             {
-                if (atc.Facility == Facility.Observer)
+                if (atc.Facility == Facility.OBS)
                 {
                     continue;
                 }

@@ -538,7 +538,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
                     this.mDrawingZoomBox = true;
                     // Holding Ctrl at the moment dragging begins makes the box zoom out. Pressing
                     // Ctrl later has no effect.
-                    this.mMapManager.StartZoomBox(e.Location, (Control.ModifierKeys & Keys.Control) != 0 ? ZoomDirection.ZoomOut : ZoomDirection.ZoomIn);
+                    this.mMapManager.StartZoomBox(e.Location, (Control.ModifierKeys & Keys.Control) != 0 ? ZoomDirection.Out : ZoomDirection.In);
                 } else if (this.mRulerPending) {
                     this.mRulerPending = false;
                     this.mDrawingRuler = true;
@@ -599,7 +599,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
             this.mFlightLabelRepositionTimer.Stop();
             this.mFlightLabelRepositionTimer.Start();
 
-            this.mMapManager.Zoom(e.Delta > 0 ? ZoomDirection.ZoomIn : ZoomDirection.ZoomOut,
+            this.mMapManager.Zoom(e.Delta > 0 ? ZoomDirection.In : ZoomDirection.Out,
                 Control.ModifierKeys == Keys.Control, e.Location);
         }
 
