@@ -27,6 +27,7 @@ namespace BelnoBex.Quamerio.VatSpy.Config {
         DetailLevel WaterDetailLevel { get; set; }
         DetailLevel IslandDetailLevel { get; set; }
 
+        int RefreshInterval { get; set; }
         int MaxDataAge { get; set; }
         string LastMetarCodes { get; set; }
 

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
+using BelnoBex.Quamerio.VatSpy.Data;
 
-namespace VATSpy
+namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 {
     /// <summary>
     /// Dialog that edits the given Filter in place. Only btnSave_Click writes to it, so Cancel or a
@@ -32,7 +33,7 @@ namespace VATSpy
         {
             txtName.Text = mFilter.Name;
 
-            foreach(string pattern in mFilter.ATCCallsignPatterns)
+            foreach(string pattern in mFilter.AtcCallsignPatterns)
                 lstATCCallsignPatterns.Items.Add(pattern);
 
             foreach (string pattern in mFilter.FlightCallsignPatterns)
@@ -40,7 +41,7 @@ namespace VATSpy
 
             try
             {
-                foreach (string CID in mFilter.CIDs)
+                foreach (string CID in mFilter.Cids)
                     mCIDList.Add(CID);
             }
             catch
@@ -50,8 +51,8 @@ namespace VATSpy
             RepopulateCIDList();
             // Both radio buttons are set explicitly, so exactly one is checked whatever their
             // initial state.
-            rdoCallsignsAndCIDs.Checked = mFilter.CallsignsAndCIDs;
-            rdoCallsignsOrCIDs.Checked = !mFilter.CallsignsAndCIDs;
+            rdoCallsignsAndCIDs.Checked = mFilter.CallsignsAndCids;
+            rdoCallsignsOrCIDs.Checked = !mFilter.CallsignsAndCids;
 
             foreach (string airport in mFilter.DepAirports)
                 lstDepAirports.Items.Add(airport);
@@ -161,7 +162,7 @@ namespace VATSpy
                     return;
             }
 
-            InputBox input = new InputBox(prompt, title, "", 300, pattern, description);
+            InputBox input = new InputBox(prompt, title, pattern, description);
 
             DialogResult result = input.ShowDialog(this);
             // An empty response is treated as nothing entered.
@@ -225,7 +226,7 @@ namespace VATSpy
         private void btnAddCID_Click(object sender, EventArgs e)
         {
             // Accepts 100000 through 9999999: six or seven digits with no leading zero.
-            InputBox input = new InputBox("Enter a CID:", " Add CID", "", 300, @"^[1-9]\d{5,6}$", "The CID must be a 6 or 7 digit number, and it cannot start with a zero.");
+            InputBox input = new InputBox("Enter a CID:", " Add CID", @"^[1-9]\d{5,6}$", "The CID must be a 6 or 7 digit number, and it cannot start with a zero.");
 
             DialogResult result = input.ShowDialog(this);
             if (result == DialogResult.OK && input.Response != "")
@@ -303,15 +304,15 @@ namespace VATSpy
             foreach (string pattern in lstFlightCallsignPatterns.Items)
                 mFilter.FlightCallsignPatterns.Add(pattern);
 
-            mFilter.ATCCallsignPatterns.Clear();
+            mFilter.AtcCallsignPatterns.Clear();
             foreach (string pattern in lstATCCallsignPatterns.Items)
-                mFilter.ATCCallsignPatterns.Add(pattern);
+                mFilter.AtcCallsignPatterns.Add(pattern);
 
-            mFilter.CIDs.Clear();
+            mFilter.Cids.Clear();
             foreach (string CID in lstCIDs.Items)
-                mFilter.CIDs.Add(CID);
+                mFilter.Cids.Add(CID);
 
-            mFilter.CallsignsAndCIDs = rdoCallsignsAndCIDs.Checked;
+            mFilter.CallsignsAndCids = rdoCallsignsAndCIDs.Checked;
 
             mFilter.DepAirports.Clear();
             foreach (string airport in lstDepAirports.Items)

@@ -4,8 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using BelnoBex.Quamerio.VatSpy.Config;
+using BelnoBex.Quamerio.VatSpy.Ui.Map;
 
-namespace VATSpy
+namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 {
     /// <summary>
     /// Settings dialog.
@@ -97,6 +99,9 @@ namespace VATSpy
         private Font mMapFontAircraft;
         private Font mMapFontPopupText;
         private CheckBox chkUseDefaultProxy;
+        private readonly IVatSpyConfig mConfig;
+        private readonly IMapManager mMapManager;
+        private readonly IProxyConfigurator mProxyConfigurator;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -1140,8 +1145,12 @@ namespace VATSpy
 		}
 		#endregion
 
-		public SettingsForm()
+		public SettingsForm(IVatSpyConfig config, IMapManager mapManager, IProxyConfigurator proxyConfigurator)
 		{
+			mConfig = config;
+			mMapManager = mapManager;
+			mProxyConfigurator = proxyConfigurator;
+
 			//
 			// Required for Windows Form Designer support
 			//
@@ -1157,56 +1166,56 @@ namespace VATSpy
             // NumericUpDown throws ArgumentOutOfRangeException when Value is outside
             // Minimum..Maximum. The config must therefore hold 2–30 for the refresh interval and
             // 4–60 for the data age, as set in the designer.
-            spinRefreshInterval.Value = VATSpyConfig.Instance.RefreshInterval;
-            spinMaxDataAge.Value = VATSpyConfig.Instance.MaxDataAge;
+            spinRefreshInterval.Value = mConfig.RefreshInterval;
+            spinMaxDataAge.Value = mConfig.MaxDataAge;
 
             RepopulateFavoritesDropdown();
             RepopulateFiltersDropdown();
             RepopulateBookmarksDropdown();
             
-            chkUseProxy.Checked = VATSpyConfig.Instance.UseProxy;
-            chkUseDefaultProxy.Checked = VATSpyConfig.Instance.UseDefaultProxy;
-            txtProxyAddress.Text = VATSpyConfig.Instance.ProxyAddress;
-            txtProxyPort.Text = VATSpyConfig.Instance.ProxyPort.ToString();
-            txtProxyUser.Text = VATSpyConfig.Instance.ProxyUser;
-            txtProxyPassword.Text = VATSpyConfig.Instance.ProxyPassword;
+            chkUseProxy.Checked = mConfig.UseProxy;
+            chkUseDefaultProxy.Checked = mConfig.UseDefaultProxy;
+            txtProxyAddress.Text = mConfig.ProxyAddress;
+            txtProxyPort.Text = mConfig.ProxyPort.ToString();
+            txtProxyUser.Text = mConfig.ProxyUser;
+            txtProxyPassword.Text = mConfig.ProxyPassword;
             SetProxyControlStates();
 
             // The track bars run from 1 to 5 while DetailLevel is read as 0-based, hence the +1.
             // For example, a stored level of 1 shows as position 2. A stored value outside 0–4
             // makes the TrackBar throw.
-            trkWaterDetailLevel.Value = (int) VATSpyConfig.Instance.WaterDetailLevel + 1;
+            trkWaterDetailLevel.Value = (int) mConfig.WaterDetailLevel + 1;
             // Inserting a space after "Very" turns the enum member name into the label text.
-            lblWaterDetailLevel.Text = Enum.GetName(typeof(DetailLevel), VATSpyConfig.Instance.WaterDetailLevel).Replace("Very", "Very ");
-            trkIslandDetailLevel.Value = (int) VATSpyConfig.Instance.IslandDetailLevel + 1;
-            lblIslandDetailLevel.Text = Enum.GetName(typeof(DetailLevel), VATSpyConfig.Instance.IslandDetailLevel).Replace("Very", "Very ");
+            lblWaterDetailLevel.Text = Enum.GetName(typeof(DetailLevel), mConfig.WaterDetailLevel).Replace("Very", "Very ");
+            trkIslandDetailLevel.Value = (int) mConfig.IslandDetailLevel + 1;
+            lblIslandDetailLevel.Text = Enum.GetName(typeof(DetailLevel), mConfig.IslandDetailLevel).Replace("Very", "Very ");
 
             // Font buttons hold no font state of their own. The chosen fonts live in these fields
             // until ApplySettings serializes them, and the button text shows only the serialized
             // description.
-            mMapFontUnstaffedATC = VATSpyConfig.Instance.MapFontUnstaffedATC.ToFont();
-            btnMapFontUnstaffedATC.Text = VATSpyConfig.Instance.MapFontUnstaffedATC.ToString();
-            mMapFontStaffedATC = VATSpyConfig.Instance.MapFontStaffedATC.ToFont();
-            btnMapFontStaffedATC.Text = VATSpyConfig.Instance.MapFontStaffedATC.ToString();
-            mMapFontAirports = VATSpyConfig.Instance.MapFontAirports.ToFont();
-            btnMapFontAirports.Text = VATSpyConfig.Instance.MapFontAirports.ToString();
-            mMapFontAircraft = VATSpyConfig.Instance.MapFontAircraft.ToFont();
-            btnMapFontAircraft.Text = VATSpyConfig.Instance.MapFontAircraft.ToString();
-            mMapFontPopupText = VATSpyConfig.Instance.MapFontPopupText.ToFont();
-            btnMapFontPopupText.Text = VATSpyConfig.Instance.MapFontPopupText.ToString();
+            mMapFontUnstaffedATC = mConfig.MapFontUnstaffedAtc.ToFont();
+            btnMapFontUnstaffedATC.Text = mConfig.MapFontUnstaffedAtc.ToString();
+            mMapFontStaffedATC = mConfig.MapFontStaffedAtc.ToFont();
+            btnMapFontStaffedATC.Text = mConfig.MapFontStaffedAtc.ToString();
+            mMapFontAirports = mConfig.MapFontAirports.ToFont();
+            btnMapFontAirports.Text = mConfig.MapFontAirports.ToString();
+            mMapFontAircraft = mConfig.MapFontAircraft.ToFont();
+            btnMapFontAircraft.Text = mConfig.MapFontAircraft.ToString();
+            mMapFontPopupText = mConfig.MapFontPopupText.ToFont();
+            btnMapFontPopupText.Text = mConfig.MapFontPopupText.ToString();
 
-            btnColorSea.BackColor = VATSpyConfig.Instance.ColorSea.ToColor();
-            btnColorLand.BackColor = VATSpyConfig.Instance.ColorLand.ToColor();
-            btnColorCoastline.BackColor = VATSpyConfig.Instance.ColorCoastline.ToColor();
-            btnColorUnstaffedFIR.BackColor = VATSpyConfig.Instance.ColorUnstaffedFIR.ToColor();
-            btnColorStaffedFIR.BackColor = VATSpyConfig.Instance.ColorStaffedFIR.ToColor();
-            btnColorUIR.BackColor = VATSpyConfig.Instance.ColorUIR.ToColor();
-            btnColorApproachCircle.BackColor = VATSpyConfig.Instance.ColorApproachCircle.ToColor();
-            btnColorAirportLabel.BackColor = VATSpyConfig.Instance.ColorAirportLabel.ToColor();
-            btnColorFlightSymbol.BackColor = VATSpyConfig.Instance.ColorFlightSymbol.ToColor();
-            btnColorFlightCallsign.BackColor = VATSpyConfig.Instance.ColorFlightCallsign.ToColor();
-            btnColorFlightHighlight.BackColor = VATSpyConfig.Instance.ColorFlightHighlight.ToColor();
-            btnColorDepDestLines.BackColor = VATSpyConfig.Instance.ColorDepDestLines.ToColor();
+            btnColorSea.BackColor = mConfig.ColorSea.ToColor();
+            btnColorLand.BackColor = mConfig.ColorLand.ToColor();
+            btnColorCoastline.BackColor = mConfig.ColorCoastline.ToColor();
+            btnColorUnstaffedFIR.BackColor = mConfig.ColorUnstaffedFir.ToColor();
+            btnColorStaffedFIR.BackColor = mConfig.ColorStaffedFir.ToColor();
+            btnColorUIR.BackColor = mConfig.ColorUir.ToColor();
+            btnColorApproachCircle.BackColor = mConfig.ColorApproachCircle.ToColor();
+            btnColorAirportLabel.BackColor = mConfig.ColorAirportLabel.ToColor();
+            btnColorFlightSymbol.BackColor = mConfig.ColorFlightSymbol.ToColor();
+            btnColorFlightCallsign.BackColor = mConfig.ColorFlightCallsign.ToColor();
+            btnColorFlightHighlight.BackColor = mConfig.ColorFlightHighlight.ToColor();
+            btnColorDepDestLines.BackColor = mConfig.ColorDepDestLines.ToColor();
 
             // Assigning config values to the controls above raises their ValueChanged, TextChanged
             // and CheckedChanged handlers, and each of those enables Apply. This line must stay
@@ -1222,7 +1231,7 @@ namespace VATSpy
         {
             cboFavorites.Items.Clear();
 
-            foreach (Favorite fav in VATSpyConfig.Instance.Favorites)
+            foreach (Favorite fav in mConfig.Favorites)
             {
                 cboFavorites.Items.Add(fav);
             }
@@ -1232,7 +1241,7 @@ namespace VATSpy
         {
             cboFilters.Items.Clear();
 
-            foreach (Filter flt in VATSpyConfig.Instance.Filters)
+            foreach (Filter flt in mConfig.Filters)
             {
                 cboFilters.Items.Add(flt);
             }
@@ -1242,7 +1251,7 @@ namespace VATSpy
         {
             cboMapBookmarks.Items.Clear();
 
-            foreach (MapBookmark bmk in VATSpyConfig.Instance.MapBookmarks)
+            foreach (MapBookmark bmk in mConfig.MapBookmarks)
             {
                 cboMapBookmarks.Items.Add(bmk);
             }
@@ -1314,18 +1323,18 @@ namespace VATSpy
             // captions must be refreshed by hand.
             SetFontButtonText();
 
-            btnColorSea.BackColor = VATSpyConfig.GetDefaultColor(AppColor.Sea).ToColor();
-            btnColorLand.BackColor = VATSpyConfig.GetDefaultColor(AppColor.Land).ToColor();
-            btnColorCoastline.BackColor = VATSpyConfig.GetDefaultColor(AppColor.Coastline).ToColor();
-            btnColorUnstaffedFIR.BackColor = VATSpyConfig.GetDefaultColor(AppColor.UnstaffedFIR).ToColor();
-            btnColorStaffedFIR.BackColor = VATSpyConfig.GetDefaultColor(AppColor.StaffedFIR).ToColor();
-            btnColorUIR.BackColor = VATSpyConfig.GetDefaultColor(AppColor.UIR).ToColor();
-            btnColorApproachCircle.BackColor = VATSpyConfig.GetDefaultColor(AppColor.ApproachCircle).ToColor();
-            btnColorAirportLabel.BackColor = VATSpyConfig.GetDefaultColor(AppColor.AirportLabel).ToColor();
-            btnColorFlightSymbol.BackColor = VATSpyConfig.GetDefaultColor(AppColor.FlightSymbol).ToColor();
-            btnColorFlightCallsign.BackColor = VATSpyConfig.GetDefaultColor(AppColor.FlightCallsign).ToColor();
-            btnColorFlightHighlight.BackColor = VATSpyConfig.GetDefaultColor(AppColor.FlightHighlight).ToColor();
-            btnColorDepDestLines.BackColor = VATSpyConfig.GetDefaultColor(AppColor.DepDestLines).ToColor();
+            btnColorSea.BackColor = VatSpyConfig.GetDefaultColor(MapColor.Sea).ToColor();
+            btnColorLand.BackColor = VatSpyConfig.GetDefaultColor(MapColor.Land).ToColor();
+            btnColorCoastline.BackColor = VatSpyConfig.GetDefaultColor(MapColor.Coastline).ToColor();
+            btnColorUnstaffedFIR.BackColor = VatSpyConfig.GetDefaultColor(MapColor.UnstaffedFir).ToColor();
+            btnColorStaffedFIR.BackColor = VatSpyConfig.GetDefaultColor(MapColor.StaffedFir).ToColor();
+            btnColorUIR.BackColor = VatSpyConfig.GetDefaultColor(MapColor.Uir).ToColor();
+            btnColorApproachCircle.BackColor = VatSpyConfig.GetDefaultColor(MapColor.ApproachCircle).ToColor();
+            btnColorAirportLabel.BackColor = VatSpyConfig.GetDefaultColor(MapColor.AirportLabel).ToColor();
+            btnColorFlightSymbol.BackColor = VatSpyConfig.GetDefaultColor(MapColor.FlightSymbol).ToColor();
+            btnColorFlightCallsign.BackColor = VatSpyConfig.GetDefaultColor(MapColor.FlightCallsign).ToColor();
+            btnColorFlightHighlight.BackColor = VatSpyConfig.GetDefaultColor(MapColor.FlightHighlight).ToColor();
+            btnColorDepDestLines.BackColor = VatSpyConfig.GetDefaultColor(MapColor.DepDestLines).ToColor();
 
             // Font and colour changes raise no events that enable Apply, so it is enabled
             // explicitly here.
@@ -1352,7 +1361,7 @@ namespace VATSpy
             dlg.Color = btn.BackColor;
             // The custom colour palette is written back to the config as soon as the colour dialog
             // closes with OK. This happens before Apply, and Cancel does not revert it.
-            int[] colors = VATSpyConfig.Instance.CustomColors.ToArray();
+            int[] colors = mConfig.CustomColors.ToArray();
             dlg.CustomColors = colors;
             dlg.AllowFullOpen = true;
             dlg.AnyColor = true;
@@ -1366,11 +1375,11 @@ namespace VATSpy
                 // ApplySettings reads it back from there.
                 btn.BackColor = dlg.Color;
                 colors = dlg.CustomColors;
-                VATSpyConfig.Instance.CustomColors.Clear();
+                mConfig.CustomColors.Clear();
 
                 foreach (int c in colors)
                 {
-                    VATSpyConfig.Instance.CustomColors.Add(c);
+                    mConfig.CustomColors.Add(c);
                 }
 
                 this.btnApply.Enabled = true;
@@ -1440,17 +1449,17 @@ namespace VATSpy
                 switch (which)
                 {
                     case "btnDeleteFavorite":
-                        VATSpyConfig.Instance.Favorites.Remove(cbo.SelectedItem as Favorite);
+                        mConfig.Favorites.Remove(cbo.SelectedItem as Favorite);
                         main.FavoriteDeleted();
                         break;
 
                     case "btnDeleteFilter":
-                        VATSpyConfig.Instance.Filters.Remove(cbo.SelectedItem as Filter);
+                        mConfig.Filters.Remove(cbo.SelectedItem as Filter);
                         main.FilterDeleted();
                         break;
 
                     case "btnDeleteBookmark":
-                        VATSpyConfig.Instance.MapBookmarks.Remove(cbo.SelectedItem as MapBookmark);
+                        mConfig.MapBookmarks.Remove(cbo.SelectedItem as MapBookmark);
                         main.MapBookmarkDeleted();
                         break;
 
@@ -1474,7 +1483,7 @@ namespace VATSpy
 
             Filter filter = cboFilters.SelectedItem as Filter;
            
-            EditFilterForm frmEditFilter = new EditFilterForm(filter, true);
+            EditFilterForm frmEditFilter = new EditFilterForm(filter, false);
             DialogResult res = frmEditFilter.ShowDialog();
             if (res == DialogResult.OK)
             {
@@ -1489,51 +1498,51 @@ namespace VATSpy
 
         private void ApplySettings()
         {
-            VATSpyConfig.Instance.RefreshInterval = (int)spinRefreshInterval.Value;
-            VATSpyConfig.Instance.MaxDataAge = (int)spinMaxDataAge.Value;
+            mConfig.RefreshInterval = (int)spinRefreshInterval.Value;
+            mConfig.MaxDataAge = (int)spinMaxDataAge.Value;
             // The -1 undoes the +1 applied when the track bars were loaded. Both places must
             // change together.
-            VATSpyConfig.Instance.WaterDetailLevel = (DetailLevel) (this.trkWaterDetailLevel.Value - 1);
-            VATSpyConfig.Instance.IslandDetailLevel = (DetailLevel) (this.trkIslandDetailLevel.Value - 1);
+            mConfig.WaterDetailLevel = (DetailLevel) (this.trkWaterDetailLevel.Value - 1);
+            mConfig.IslandDetailLevel = (DetailLevel) (this.trkIslandDetailLevel.Value - 1);
             
-            VATSpyConfig.Instance.UseProxy = chkUseProxy.Checked;
-            VATSpyConfig.Instance.UseDefaultProxy = chkUseDefaultProxy.Checked;
-            VATSpyConfig.Instance.ProxyAddress = txtProxyAddress.Text;
+            mConfig.UseProxy = chkUseProxy.Checked;
+            mConfig.UseDefaultProxy = chkUseDefaultProxy.Checked;
+            mConfig.ProxyAddress = txtProxyAddress.Text;
             // The port is stored only when the text parses. Validation checks the port only for a
             // custom address, so with the proxy off or on the default address, unparsable text
             // leaves the previously saved port unchanged.
             int proxyPort;
             if (int.TryParse(txtProxyPort.Text, out proxyPort))
             {
-                VATSpyConfig.Instance.ProxyPort = proxyPort;
+                mConfig.ProxyPort = proxyPort;
             }
-            VATSpyConfig.Instance.ProxyUser = txtProxyUser.Text;
-            VATSpyConfig.Instance.ProxyPassword = txtProxyPassword.Text;
+            mConfig.ProxyUser = txtProxyUser.Text;
+            mConfig.ProxyPassword = txtProxyPassword.Text;
 
-            VATSpyConfig.Instance.MapFontUnstaffedATC = SerializableFont.FromFont(mMapFontUnstaffedATC);
-            VATSpyConfig.Instance.MapFontStaffedATC = SerializableFont.FromFont(mMapFontStaffedATC);
-            VATSpyConfig.Instance.MapFontAirports = SerializableFont.FromFont(mMapFontAirports);
-            VATSpyConfig.Instance.MapFontAircraft = SerializableFont.FromFont(mMapFontAircraft);
-            VATSpyConfig.Instance.MapFontPopupText = SerializableFont.FromFont(mMapFontPopupText);
+            mConfig.MapFontUnstaffedAtc = SerializableFont.FromFont(mMapFontUnstaffedATC);
+            mConfig.MapFontStaffedAtc = SerializableFont.FromFont(mMapFontStaffedATC);
+            mConfig.MapFontAirports = SerializableFont.FromFont(mMapFontAirports);
+            mConfig.MapFontAircraft = SerializableFont.FromFont(mMapFontAircraft);
+            mConfig.MapFontPopupText = SerializableFont.FromFont(mMapFontPopupText);
 
-            VATSpyConfig.Instance.ColorSea = GLColor.FromColor(btnColorSea.BackColor);
-            VATSpyConfig.Instance.ColorLand = GLColor.FromColor(btnColorLand.BackColor);
-            VATSpyConfig.Instance.ColorCoastline = GLColor.FromColor(btnColorCoastline.BackColor);
-            VATSpyConfig.Instance.ColorUnstaffedFIR = GLColor.FromColor(btnColorUnstaffedFIR.BackColor);
-            VATSpyConfig.Instance.ColorStaffedFIR = GLColor.FromColor(btnColorStaffedFIR.BackColor);
-            VATSpyConfig.Instance.ColorUIR = GLColor.FromColor(btnColorUIR.BackColor);
-            VATSpyConfig.Instance.ColorApproachCircle = GLColor.FromColor(btnColorApproachCircle.BackColor);
-            VATSpyConfig.Instance.ColorAirportLabel = GLColor.FromColor(btnColorAirportLabel.BackColor);
-            VATSpyConfig.Instance.ColorFlightSymbol = GLColor.FromColor(btnColorFlightSymbol.BackColor);
-            VATSpyConfig.Instance.ColorFlightCallsign = GLColor.FromColor(btnColorFlightCallsign.BackColor);
-            VATSpyConfig.Instance.ColorFlightHighlight = GLColor.FromColor(btnColorFlightHighlight.BackColor);
-            VATSpyConfig.Instance.ColorDepDestLines = GLColor.FromColor(btnColorDepDestLines.BackColor);
+            mConfig.ColorSea = GlColor.FromColor(btnColorSea.BackColor);
+            mConfig.ColorLand = GlColor.FromColor(btnColorLand.BackColor);
+            mConfig.ColorCoastline = GlColor.FromColor(btnColorCoastline.BackColor);
+            mConfig.ColorUnstaffedFir = GlColor.FromColor(btnColorUnstaffedFIR.BackColor);
+            mConfig.ColorStaffedFir = GlColor.FromColor(btnColorStaffedFIR.BackColor);
+            mConfig.ColorUir = GlColor.FromColor(btnColorUIR.BackColor);
+            mConfig.ColorApproachCircle = GlColor.FromColor(btnColorApproachCircle.BackColor);
+            mConfig.ColorAirportLabel = GlColor.FromColor(btnColorAirportLabel.BackColor);
+            mConfig.ColorFlightSymbol = GlColor.FromColor(btnColorFlightSymbol.BackColor);
+            mConfig.ColorFlightCallsign = GlColor.FromColor(btnColorFlightCallsign.BackColor);
+            mConfig.ColorFlightHighlight = GlColor.FromColor(btnColorFlightHighlight.BackColor);
+            mConfig.ColorDepDestLines = GlColor.FromColor(btnColorDepDestLines.BackColor);
 
             // These are signalled after every config field has been written, so the map and the
             // proxy setup see the complete new set rather than a mix of old and new values.
-            MapManager.Instance.SignalColorsChanged();
-            MapManager.Instance.SignalFontsChanged();
-            VATSpy.ConfigureProxy();
+            mMapManager.SignalColorsChanged();
+            mMapManager.SignalFontsChanged();
+            mProxyConfigurator.Configure();
 
             // Clearing Apply marks the dialog as having no pending changes. btnOK_Click relies on
             // this flag.
