@@ -4,6 +4,7 @@ namespace BelnoBex.Quamerio.VatSpy.Core
     {
         public const string MAIN_DATA_FILENAME = "VATSpy.dat";
         public const string FIR_BOUNDARIES_FILENAME = "FIRBoundaries.dat";
+        public const string COASTLINES_FILENAME = "Coastlines.dat";
         /// <summary>
         /// Both radii share one unit; the on-field radius is twice the approach circle radius.
         /// </summary>
