@@ -227,7 +227,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
 
             var text = $"{distance:0} nm  {bearing:000}°";
             var size = GetTextImage(text, mFontPopupText, mConfig.ColorMapPopupText).Size;
-            DrawTextBox(new Rectangle(mMouseLoc.X + 12, mMouseLoc.Y + 12, size.Width + 8, size.Height + 6), text);
+            // Above the cursor, clear of the hover popup below it
+            DrawTextBox(new Rectangle(mMouseLoc.X + 12, mMouseLoc.Y - 18 - size.Height, size.Width + 8, size.Height + 6), text);
         }
 
         /// <summary>

@@ -349,8 +349,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
             using (var bitmap = new Bitmap(1, 1))
             using (var graphics = Graphics.FromImage(bitmap))
             {
-                var size = Size.Ceiling(graphics.MeasureString(text, font));
-                image = new TextImage { Size = new Size(Math.Max(size.Width, 1), Math.Max(size.Height, 1)) };
+                // The glyphs reach a pixel or two past the measured size, underscores most
+                image = new TextImage { Size = Size.Ceiling(graphics.MeasureString(text, font)) + new Size(2, 2) };
             }
 
             using (var bitmap = new Bitmap(image.Size.Width, image.Size.Height, PixelFormat.Format32bppArgb))
