@@ -229,9 +229,9 @@ namespace BelnoBex.Quamerio.VatSpy.Data
 
         /// <summary>
         /// Counts the polygon edges crossed by a line running east from the point: odd is inside.
-        /// The bounds are tried first.
+        /// The bounds are tried first. The map tries its staffed FIRs with it too.
         /// </summary>
-        private static bool Contains(FirBoundary boundary, double lat, double lon)
+        internal static bool Contains(FirBoundary boundary, double lat, double lon)
         {
             var bounds = boundary.Bounds;
             if (lat < bounds.MinLat || lat > bounds.MaxLat || lon < bounds.MinLon || lon > bounds.MaxLon)

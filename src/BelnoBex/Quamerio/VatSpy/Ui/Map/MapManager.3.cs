@@ -406,26 +406,14 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
             // Boundaries may run on past ±180, so the point is tried a turn east and west too
             for (var turn = -1; turn <= 1; turn++)
             {
-                var point = new WorldPoint(loc.Lat, NearestLon(loc.Lon, 0) + turn * 360);
-                foreach (var entry in mStaffedFirs.Where(x => Contains(mDataManager.FirBoundaries[x.Key].Points, point)))
+                var lon = NearestLon(loc.Lon, 0) + turn * 360;
+                foreach (var entry in mStaffedFirs.Where(x => DataManager.Contains(mDataManager.FirBoundaries[x.Key], loc.Lat, lon)))
                     return new MapPopupInfo(MapPopupType.StaffedFir, FirLabel(entry.Key), "", 0, 0, 0, 0, entry.Value);
-                foreach (var uir in mStaffedUirs.Values.Where(x => x.FirIcaos.Any(icao => Contains(mDataManager.FirBoundaries[icao].Points, point))))
+                foreach (var uir in mStaffedUirs.Values.Where(x => x.FirIcaos.Any(icao => DataManager.Contains(mDataManager.FirBoundaries[icao], loc.Lat, lon))))
                     return new MapPopupInfo(MapPopupType.StaffedUir, uir.Uir, "", 0, 0, 0, 0, uir);
             }
 
             return null;
-        }
-
-        private static bool Contains(List<WorldPoint> polygon, WorldPoint point)
-        {
-            var inside = false;
-            for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
-            {
-                if ((polygon[i].Lat > point.Lat) != (polygon[j].Lat > point.Lat) &&
-                    point.Lon < (polygon[j].Lon - polygon[i].Lon) * (point.Lat - polygon[i].Lat) / (polygon[j].Lat - polygon[i].Lat) + polygon[i].Lon)
-                    inside = !inside;
-            }
-            return inside;
         }
 
         private string GetPopupText(MapPopupInfo popup)
