@@ -98,6 +98,14 @@ namespace Tao.Platform.Windows
                 glXSwapBuffers(mDisplay, Handle);
         }
 
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            // Mesa's software GLX reads the window's size again only after a buffer swap; without
+            // this, a window resized since the context was made keeps drawing at its old size.
+            SwapBuffers();
+            base.OnSizeChanged(e);
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
         }
