@@ -176,17 +176,22 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
             CompileTriangles(ISLANDS, islands);
 
             Gl.glNewList(mLists + COASTLINE, Gl.GL_COMPILE);
-            foreach (var polygon in mLand) DrawLoop(polygon);
-            foreach (var polygon in mWater) DrawLoop(polygon);
-            foreach (var polygon in mIslands) DrawLoop(polygon);
+            foreach (var polygon in mLand)
+                DrawLoop(polygon);
+            foreach (var polygon in mWater)
+                DrawLoop(polygon);
+            foreach (var polygon in mIslands)
+                DrawLoop(polygon);
             Gl.glEndList();
 
             Gl.glNewList(mLists + FIRS, Gl.GL_COMPILE);
-            foreach (var boundary in mDataManager.FirBoundaries.Values) DrawLoop(boundary.Points);
+            foreach (var boundary in mDataManager.FirBoundaries.Values)
+                DrawLoop(boundary.Points);
             Gl.glEndList();
 
             Gl.glNewList(mLists + SECTORS, Gl.GL_COMPILE);
-            foreach (var boundary in mDataManager.SectorBoundaries) DrawLoop(boundary.Points);
+            foreach (var boundary in mDataManager.SectorBoundaries)
+                DrawLoop(boundary.Points);
             Gl.glEndList();
             StaticDisplayListGenCompleted?.Invoke(this, EventArgs.Empty);
 
