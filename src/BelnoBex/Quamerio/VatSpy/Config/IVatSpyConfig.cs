@@ -28,6 +28,7 @@ namespace BelnoBex.Quamerio.VatSpy.Config {
         DetailLevel IslandDetailLevel { get; set; }
 
         int MaxDataAge { get; set; }
+        int RefreshInterval { get; set; }
         string LastMetarCodes { get; set; }
 
         GlColor ColorSea { get; set; }

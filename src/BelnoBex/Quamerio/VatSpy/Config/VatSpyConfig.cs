@@ -62,6 +62,11 @@ namespace BelnoBex.Quamerio.VatSpy.Config
 
         public int MaxDataAge { get; set; } = 5;
 
+        /// <summary>
+        /// Minutes between automatic refreshes.
+        /// </summary>
+        public int RefreshInterval { get; set; } = 3;
+
         [XmlElement("LastMETARCodes")]
         public string LastMetarCodes { get; set; } = "";
 
