@@ -21,6 +21,7 @@ namespace BelnoBex.Quamerio.VatSpy.Snapshots
     /// </summary>
     public class SnapshotManager : ISnapshotManager
     {
+        // Milliseconds, for ConfigurableWebClient.
         private const int TIMEOUT = 30000;
         // Knots; slower than this a pilot is taken to be on the ground.
         private const int ON_GROUND_SPEED = 40;
