@@ -29,6 +29,7 @@ namespace BelnoBex.Quamerio.VatSpy.Config {
 
         int RefreshInterval { get; set; }
         int MaxDataAge { get; set; }
+        int RefreshInterval { get; set; }
         string LastMetarCodes { get; set; }
 
         GlColor ColorSea { get; set; }
