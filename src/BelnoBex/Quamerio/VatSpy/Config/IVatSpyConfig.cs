@@ -27,7 +27,6 @@ namespace BelnoBex.Quamerio.VatSpy.Config {
         DetailLevel WaterDetailLevel { get; set; }
         DetailLevel IslandDetailLevel { get; set; }
 
-        int RefreshInterval { get; set; }
         int MaxDataAge { get; set; }
         int RefreshInterval { get; set; }
         string LastMetarCodes { get; set; }

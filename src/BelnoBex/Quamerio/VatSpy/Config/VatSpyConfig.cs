@@ -60,8 +60,6 @@ namespace BelnoBex.Quamerio.VatSpy.Config
 
         public DetailLevel IslandDetailLevel { get; set; } = DetailLevel.Low;
 
-        public int RefreshInterval { get; set; } = 3;
-
         public int MaxDataAge { get; set; } = 5;
 
         /// <summary>
