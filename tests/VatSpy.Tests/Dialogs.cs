@@ -7,9 +7,9 @@ using BelnoBex.Quamerio.VatSpy.Ui.Forms;
 namespace BelnoBex.Quamerio.VatSpy.Tests
 {
     /// <summary>
-    /// Drives the program's modal dialogs as a user would: act runs once the dialog is shown;
-    /// every message box raised meanwhile is answered with Answer, its caption kept in Boxes, and
-    /// every InputBox gets the next of Inputs typed in and OK pressed.
+    /// Answers the program's dialogs as a user would: every message box is answered with Answer,
+    /// its caption kept in Boxes, and every InputBox gets the next of Inputs typed in and OK
+    /// pressed.
     /// </summary>
     class Dialogs
     {
@@ -17,22 +17,25 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
         public readonly List<string> Boxes = new List<string>();
         public readonly Queue<string> Inputs = new Queue<string>();
 
+        /// <summary>
+        /// Runs act, answering the dialogs that come up meanwhile.
+        /// </summary>
+        public void Run(Action act)
+        {
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) => AnswerDialogs();
+                timer.Start();
+                act();
+            }
+        }
+
+        /// <summary>
+        /// Shows the form as a modal dialog; act runs once it is shown, and a dialog that act
+        /// leaves open is cancelled.
+        /// </summary>
         public DialogResult Run(Form form, Action act, IWin32Window owner = null)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
-                {
-                    Boxes.Add(box.Text);
-                    box.DialogResult = Answer;
-                }
-                foreach (var input in Application.OpenForms.OfType<InputBox>().Where(f => f.Visible && Inputs.Count > 0).ToList())
-                {
-                    Find<TextBox>(input, "TxtResponse").Text = Inputs.Dequeue();
-                    Click(input, "BtnOk");
-                }
-            };
             Exception failure = null;
             form.Shown += (s, e) => form.BeginInvoke(new MethodInvoker(() =>
             {
@@ -44,16 +47,28 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
                 {
                     failure = ex;
                 }
-                // A dialog that act left open is cancelled.
                 if (form.DialogResult == DialogResult.None)
                     form.DialogResult = DialogResult.Cancel;
             }));
-            timer.Start();
-            var result = form.ShowDialog(owner);
-            timer.Stop();
+            var result = DialogResult.None;
+            Run(() => result = form.ShowDialog(owner));
             if (failure != null)
                 throw new Exception("In the dialog: " + failure.Message, failure);
             return result;
+        }
+
+        private void AnswerDialogs()
+        {
+            foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+            {
+                Boxes.Add(box.Text);
+                box.DialogResult = Answer;
+            }
+            foreach (var input in Application.OpenForms.OfType<InputBox>().Where(f => f.Visible && Inputs.Count > 0).ToList())
+            {
+                Find<TextBox>(input, "TxtResponse").Text = Inputs.Dequeue();
+                Click(input, "BtnOk");
+            }
         }
 
         public static T Find<T>(Control form, string name) where T : Control
