@@ -10,5 +10,9 @@ namespace BelnoBex.Quamerio.VatSpy.Core
         public const double ON_FIELD_RADIUS = 3.0;
         public const double APPROACH_CIRCLE_RADIUS = 1.5;
         public const string QUAMERIO_NETWORK_STATUS_URL = @"https://network-status.quamerio.net/";
+        /// <summary>
+        /// In milliseconds, for ConfigurableWebClient.
+        /// </summary>
+        public const int WEB_REQUEST_TIMEOUT = 30000;
     }
 }
