@@ -21,8 +21,6 @@ namespace BelnoBex.Quamerio.VatSpy.Snapshots
     /// </summary>
     public class SnapshotManager : ISnapshotManager
     {
-        // Milliseconds, for ConfigurableWebClient.
-        private const int TIMEOUT = 30000;
         // Knots; slower than this a pilot is taken to be on the ground.
         private const int ON_GROUND_SPEED = 40;
         // Callsign suffixes and position names, both in the order of Facility.
@@ -80,7 +78,7 @@ namespace BelnoBex.Quamerio.VatSpy.Snapshots
             string error = null;
             try
             {
-                using (var client = new ConfigurableWebClient(TIMEOUT))
+                using (var client = new ConfigurableWebClient(Constants.WEB_REQUEST_TIMEOUT))
                 {
                     var status = JsonConvert.DeserializeObject<StatusDocument>(
                         await client.DownloadStringTaskAsync(Settings.Default.NetworkStatusUrl), JSON_SETTINGS);
@@ -125,7 +123,7 @@ namespace BelnoBex.Quamerio.VatSpy.Snapshots
 
             var server = mDataUrls[mRandom.Next(mDataUrls.Count)];
             mCancelled = false;
-            mClient = new ConfigurableWebClient(TIMEOUT);
+            mClient = new ConfigurableWebClient(Constants.WEB_REQUEST_TIMEOUT);
             mClient.DownloadProgressChanged += (sender, e) => DataRefreshProgress?.Invoke(this, e.ProgressPercentage);
             DataRefreshInitiated?.Invoke(this, server);
 
