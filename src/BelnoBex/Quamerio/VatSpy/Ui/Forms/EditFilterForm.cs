@@ -268,10 +268,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 txtName.SelectAll();
                 txtName.Focus();
 
-                // btnSave has DialogResult OK, which would close the form. Resetting it to None
-                // keeps the dialog open so the user can correct the input.
-                DialogResult = DialogResult.None;
-
                 return;
             }
 
@@ -289,9 +285,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 (FlightType)cboFlightType.SelectedItem == FlightType.Either)
             {
                 MessageBox.Show(this, "Please enter at least one criterion for the filter.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-
-                // Same as above: keeps the dialog open after a failed check.
-                DialogResult = DialogResult.None;
 
                 return;
             }
@@ -340,6 +333,10 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             mFilter.FlightType = (FlightType)cboFlightType.SelectedItem;
 
             mFilter.HideNoFlightPlan = chkHideNoFlightPlan.Checked;
+
+            // Set only once both checks pass: under Mono, giving a modal form a DialogResult starts
+            // closing it at once, and a later None does not stop that.
+            DialogResult = DialogResult.OK;
         }
 
         protected override void Dispose(bool disposing)
@@ -783,7 +780,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             // 
             // btnSave
             // 
-            this.btnSave.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnSave.Location = new System.Drawing.Point(258, 562);
             this.btnSave.Name = "btnSave";
             this.btnSave.Size = new System.Drawing.Size(75, 23);

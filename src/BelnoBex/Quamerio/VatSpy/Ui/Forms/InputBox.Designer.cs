@@ -52,7 +52,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             // 
             // BtnOk
             // 
-            BtnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             BtnOk.Location = new System.Drawing.Point(152, 72);
             BtnOk.Name = "BtnOk";
             BtnOk.Size = new System.Drawing.Size(75, 25);

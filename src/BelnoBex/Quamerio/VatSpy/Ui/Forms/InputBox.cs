@@ -35,12 +35,13 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 MessageBox.Show(this, mMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 TxtResponse.SelectAll();
                 TxtResponse.Focus();
-                // BtnOk's DialogResult would close the box; None keeps it open.
-                DialogResult = DialogResult.None;
                 return;
             }
 
             Response = response;
+            // Set only for accepted input: under Mono, giving a modal form a DialogResult starts
+            // closing it at once, and a later None does not stop that.
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -176,6 +176,10 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
             ((System.Windows.Forms.ComboBox)CboFavorites.ComboBox).DrawMode = DrawMode.OwnerDrawFixed;
             ((System.Windows.Forms.ComboBox)CboFavorites.ComboBox).DrawItem += CboFavorites_DrawItem;
 
+            // Mono sizes a ToolStripTextBox by its text box's preferred width, which is 0 there, so
+            // the designer's 45 pixels are kept as the least width.
+            this.TxtJump.Control.MinimumSize = new Size(45, 0);
+
             // Position the textbox jump match listbox under the textbox but keep it hidden
             this.LstJumpMatches.Left = this.TxtJump.Control.Left;
             // Overlapping the textbox border by one pixel makes the match list sit flush under it.

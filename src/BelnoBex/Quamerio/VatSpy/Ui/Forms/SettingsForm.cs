@@ -813,7 +813,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             // btnOK
             // 
             this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Location = new System.Drawing.Point(408, 439);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
@@ -1277,10 +1276,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             // Validate the settings first
             if (!ValidateSettings())
             {
-                // btnOK has DialogResult.OK set, so the form would close once this handler
-                // returns. Resetting it to None keeps the dialog open so the user can correct the
-                // invalid field.
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
@@ -1289,6 +1284,10 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             {
                 ApplySettings();
             }
+
+            // Set only once the settings are valid: under Mono, giving a modal form a DialogResult
+            // starts closing it at once, and a later None does not stop that.
+            this.DialogResult = DialogResult.OK;
         }
 
         private void btnRestoreDefaults_Click(object sender, EventArgs e)
