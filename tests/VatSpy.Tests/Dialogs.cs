@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BelnoBex.Quamerio.VatSpy.Ui.Forms;
+using Xunit;
+
+// Mono's WinForms and its fontconfig-based drawing are not thread-safe (two test classes drawing
+// at once crashed in libfontconfig), so the test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BelnoBex.Quamerio.VatSpy.Tests
 {
