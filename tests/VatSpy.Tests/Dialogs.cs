@@ -36,29 +36,40 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
         }
 
         /// <summary>
-        /// Shows the form as a modal dialog; act runs once it is shown, and a dialog that act
-        /// leaves open is cancelled.
+        /// Shows the form as a modal dialog and, once it is shown, runs the steps one after
+        /// another, each from the dialog's message loop; a dialog the steps leave open is
+        /// cancelled. Fails if the dialog closes before its last step.
         /// </summary>
-        public DialogResult Run(Form form, Action act, IWin32Window owner = null)
+        public DialogResult Run(Form form, IWin32Window owner, params Action[] steps)
         {
             Exception failure = null;
-            form.Shown += (s, e) => form.BeginInvoke(new MethodInvoker(() =>
+            var done = 0;
+            MethodInvoker step = null;
+            step = () =>
             {
+                if (!form.Visible)
+                    return;
                 try
                 {
-                    act();
+                    steps[done++]();
                 }
                 catch (Exception ex)
                 {
                     failure = ex;
+                    done = steps.Length;
                 }
-                if (form.DialogResult == DialogResult.None)
+                if (done < steps.Length)
+                    form.BeginInvoke(step);
+                else if (form.DialogResult == DialogResult.None)
                     form.DialogResult = DialogResult.Cancel;
-            }));
+            };
+            form.Shown += (s, e) => form.BeginInvoke(step);
             var result = DialogResult.None;
             Run(() => result = form.ShowDialog(owner));
             if (failure != null)
                 throw new Exception("In the dialog: " + failure.Message, failure);
+            if (done < steps.Length)
+                throw new Exception("The dialog closed after step " + done);
             return result;
         }
 

@@ -14,11 +14,12 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
             var box = new InputBox("Enter map bookmark name:", " Add Map Bookmark", @"^[\w \-]+$", "Letters only.");
             var dialogs = new Dialogs();
 
-            var result = dialogs.Run(box, () =>
+            var result = dialogs.Run(box, null, () =>
             {
                 Dialogs.Find<TextBox>(box, "TxtResponse").Text = "bad/name";
                 Dialogs.Click(box, "BtnOk");
-                Assert.True(box.Visible);
+            }, () =>
+            {
                 Dialogs.Find<TextBox>(box, "TxtResponse").Text = "Good name";
                 Dialogs.Click(box, "BtnOk");
             });
@@ -36,12 +37,13 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
             var dialogs = new Dialogs();
             dialogs.Inputs.Enqueue("kbos");
 
-            var result = dialogs.Run(form, () =>
+            var result = dialogs.Run(form, null, () =>
             {
                 Dialogs.Find<TextBox>(form, "txtName").Text = " Boston departures ";
                 Dialogs.Click(form, "btnSave");
+            }, () =>
+            {
                 Assert.Single(dialogs.Boxes);
-
                 Dialogs.Click(form, "btnAddDepAirport");
                 Dialogs.Find<ListBox>(form, "lstFlightStatii").SetSelected((int)FlightStatus.Airborne, true);
                 Dialogs.Click(form, "btnSave");

@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using BelnoBex.Quamerio.VatSpy.Config;
@@ -32,13 +30,8 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
 
         public SnapshotManagerTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
             var folder = Path.GetDirectoryName(typeof(SnapshotManager).Assembly.Location);
-            mServer = new StandInServer(port, Path.Combine(folder, "state"));
-            mServer.Start();
+            mServer = StandIn.Start(Path.Combine(folder, "state"));
             Settings.Default["NetworkStatusUrl"] = mServer.BaseUrl;
 
             var config = new VatSpyConfig { DataPath = folder, AutoRefresh = false };

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using BelnoBex.Quamerio.VatSpy.Config;
 using BelnoBex.Quamerio.VatSpy.Core;
@@ -35,12 +34,7 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
             foreach (var name in new[] { Constants.MAIN_DATA_FILENAME, Constants.FIR_BOUNDARIES_FILENAME })
                 File.Copy(Path.Combine(folder, name), Path.Combine(mDataPath, name));
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            mServer = new StandInServer(port, mState);
-            mServer.Start();
+            mServer = StandIn.Start(mState);
             Settings.Default["VersionCheckUrl"] = mServer.BaseUrl + "updates/version.json";
             Settings.Default["DataUpdateUrl"] = mServer.BaseUrl + "updates/data.json";
 
