@@ -73,6 +73,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             TxtDetails.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             TxtDetails.Size = new System.Drawing.Size(324, 70);
             TxtDetails.TabIndex = 3;
+            TxtDetails.TabStop = false;
             // 
             // label2
             // 
