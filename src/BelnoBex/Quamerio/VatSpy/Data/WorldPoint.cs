@@ -1,3 +1,5 @@
+using System;
+
 namespace BelnoBex.Quamerio.VatSpy.Data
 {
     /// <summary>
@@ -15,6 +17,17 @@ namespace BelnoBex.Quamerio.VatSpy.Data
         {
             Lat = lat;
             Lon = lon;
+        }
+
+        /// <summary>
+        /// The great-circle distance to another point in degrees of arc; one degree is 60 nm.
+        /// </summary>
+        public double DistanceTo(WorldPoint other)
+        {
+            const double rad = Math.PI / 180;
+            var h = Math.Pow(Math.Sin((other.Lat - Lat) * rad / 2), 2) +
+                Math.Cos(Lat * rad) * Math.Cos(other.Lat * rad) * Math.Pow(Math.Sin((other.Lon - Lon) * rad / 2), 2);
+            return 2 * Math.Asin(Math.Min(1, Math.Sqrt(h))) / rad;
         }
     }
 }

@@ -308,8 +308,8 @@ namespace BelnoBex.Quamerio.VatSpy.Snapshots
             // Both radii are in degrees of great-circle arc (one degree is 60 nm), the unit the
             // map draws Constants.APPROACH_CIRCLE_RADIUS in. On a short hop both airports may be
             // in reach: the nearer one decides.
-            var toDep = dep != null ? Distance(flight.Loc, dep.Loc) : double.MaxValue;
-            var toDest = dest != null ? Distance(flight.Loc, dest.Loc) : double.MaxValue;
+            var toDep = dep != null ? flight.Loc.DistanceTo(dep.Loc) : double.MaxValue;
+            var toDest = dest != null ? flight.Loc.DistanceTo(dest.Loc) : double.MaxValue;
             if (flight.Groundspeed < ON_GROUND_SPEED && Math.Min(toDep, toDest) <= Constants.ON_FIELD_RADIUS)
             {
                 flight.Status = toDest < toDep ? FlightStatus.Arrived : FlightStatus.Departing;
@@ -329,17 +329,6 @@ namespace BelnoBex.Quamerio.VatSpy.Snapshots
         private static TimeSpan Since(DateTime logon, DateTime updated)
         {
             return logon < updated ? updated - logon : TimeSpan.Zero;
-        }
-
-        /// <summary>
-        /// The great-circle distance in degrees of arc.
-        /// </summary>
-        private static double Distance(WorldPoint a, WorldPoint b)
-        {
-            const double rad = Math.PI / 180;
-            var h = Math.Pow(Math.Sin((b.Lat - a.Lat) * rad / 2), 2) +
-                Math.Cos(a.Lat * rad) * Math.Cos(b.Lat * rad) * Math.Pow(Math.Sin((b.Lon - a.Lon) * rad / 2), 2);
-            return 2 * Math.Asin(Math.Sqrt(h)) / rad;
         }
 
         private class StatusDocument

@@ -10,9 +10,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 {
     public partial class MetarForm : Form
     {
-        // Timeout in milliseconds for each station's download.
-        const int METAR_TIMEOUT = 10000;
-
         readonly IVatSpyConfig mConfig;
         readonly ISnapshotManager mSnapshotManager;
 
@@ -55,7 +52,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             {
                 try
                 {
-                    using (var client = new ConfigurableWebClient(METAR_TIMEOUT))
+                    using (var client = new ConfigurableWebClient(Constants.WEB_REQUEST_TIMEOUT))
                     {
                         var text = await client.DownloadStringTaskAsync(mSnapshotManager.MetarUrl + "?id=" + Uri.EscapeDataString(code));
                         var reports = text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);

@@ -17,7 +17,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
         private const double MIN_ZOOM = 0.02;
         private const double MAX_ZOOM = 180;
         private const int MIN_ZOOM_BOX = 4;
-        private const double EARTH_RADIUS_NM = 3440.065;
 
         private WorldPoint mCenter;
         /// <summary>
@@ -221,8 +220,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
             var from = GetCoordinatesForPoint(mGestureStart);
             var to = GetCoordinatesForPoint(mMouseLoc);
             double lat1 = from.Lat * Math.PI / 180, lat2 = to.Lat * Math.PI / 180, dLon = (to.Lon - from.Lon) * Math.PI / 180;
-            var a = Math.Pow(Math.Sin((lat2 - lat1) / 2), 2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Pow(Math.Sin(dLon / 2), 2);
-            var distance = 2 * EARTH_RADIUS_NM * Math.Asin(Math.Min(1, Math.Sqrt(a)));
+            var distance = from.DistanceTo(to) * 60;
             var bearing = (Math.Atan2(Math.Sin(dLon) * Math.Cos(lat2), Math.Cos(lat1) * Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(lat2) * Math.Cos(dLon)) * 180 / Math.PI + 360) % 360;
 
             var text = $"{distance:0} nm  {bearing:000}°";
