@@ -120,6 +120,44 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
             Assert.True(File.Exists(Path.Combine(mDataPath, "VATSpyConfig.xml")));
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void YesToANewVersionEndsTheProgramOnceItsInstallerStarts(bool installerStarts)
+        {
+            // A newer version whose installer is the sample state's placeholder: the download
+            // keeps an existing file's mode, so it starts only when that file is executable.
+            var state = Path.Combine(mDataPath, "state");
+            Directory.CreateDirectory(state);
+            var newer = new Version(Application.ProductVersion.Split('+')[0]).Major + 1 + ".0";
+            File.WriteAllText(Path.Combine(state, "version.json"), "{ \"version\": \"" + newer + "\", \"url\": \"" + mServer.BaseUrl + "updates/VatSpy-1.1.0.msi\" }");
+            var installer = Path.Combine(Path.GetTempPath(), "VatSpy-1.1.0.msi");
+            File.WriteAllText(installer, "");
+            Process.Start("chmod", (installerStarts ? "+x " : "-x ") + installer).WaitForExit();
+            mConfig.CheckForUpdates = true;
+            mDialogs.Answer = DialogResult.Yes;
+            var shown = false;
+
+            using (var versions = StandIn.Start(state))
+            {
+                Settings.Default["VersionCheckUrl"] = versions.BaseUrl + "version.json";
+                var context = mKernel.Get<VatSpyAppContext>();
+                var main = mKernel.Get<MainForm>();
+                var startup = Application.OpenForms.OfType<StartupForm>().Single();
+                Run(context, () =>
+                {
+                    shown |= main.Visible;
+                    if (main.Visible && startup.IsDisposed)
+                        main.Close();
+                });
+            }
+            File.Delete(installer);
+
+            // a failed start is told and the program goes on
+            Assert.Equal(!installerStarts, shown);
+            Assert.Equal(installerStarts ? new[] { "Newer version available" } : new[] { "Newer version available", "Error" }, mDialogs.Boxes);
+        }
+
         [Fact]
         public void ADataLoadErrorEndsTheProgram()
         {

@@ -68,6 +68,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             {
                 UpdateStatusLabel("Checking for new version...");
                 await UpdateApplication();
+                // Application.ExitThread disposes this form once the installer has started.
+                if (IsDisposed) return;
             }
 
             if (mConfig.AutoUpdateDataFiles)
