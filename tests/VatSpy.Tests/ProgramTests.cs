@@ -280,6 +280,34 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
         }
 
         [Fact]
+        public void TheLastFilterAndMapViewAreRestoredAtStart_PickingThemAfterStillWorks()
+        {
+            var first = new Filter { Name = "First", Cids = { "1300001" } };
+            var second = new Filter { Name = "Second", Cids = { "1300002" } };
+            mConfig.Filters.Add(first);
+            mConfig.Filters.Add(second);
+            mConfig.LastSelectedFilter = "Second";
+            var bookmark = new MapBookmark(new WorldPoint(51.5, -0.5), 10, "London");
+            mConfig.MapBookmarks.Add(bookmark);
+            var view = new WorldPoint(40, -75);
+            mConfig.LastMapCenter = view;
+            mConfig.LastMapZoom = 8;
+
+            var main = ShowMainForm();
+            var filters = (ToolStripComboBox)ToolbarItem(main, "CboFilters");
+            Assert.Same(second, filters.SelectedItem);
+            Assert.Equal("Second", mConfig.LastSelectedFilter);
+            Assert.Equal(view, mConfig.LastMapCenter);
+            Assert.Equal(8, mConfig.LastMapZoom);
+
+            filters.SelectedItem = first;
+            Assert.Equal("First", mConfig.LastSelectedFilter);
+            Assert.Equal("TabPageFiltered", Dialogs.Find<TabControl>(main, "TabControlMain").SelectedTab.Name);
+            ((ToolStripComboBox)ToolbarItem(main, "CboMapBookmarks")).SelectedItem = bookmark;
+            Assert.Equal(bookmark.Center, mConfig.LastMapCenter);
+        }
+
+        [Fact]
         public void DeletingAFilterInTheSettingsReachesTheMainWindow()
         {
             var kept = new Filter { Name = "Kept", Cids = { "1300001" } };

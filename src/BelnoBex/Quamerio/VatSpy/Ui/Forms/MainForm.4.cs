@@ -232,6 +232,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 
         private void CboMapBookmarks_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (mFormLoading) return;
             if (CboMapBookmarks.ComboBox.SelectedIndex == -1) return;
 
             // Selecting a bookmark loads its view, switches to the map tab, and then saves that
@@ -261,6 +262,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 
         private void CboFilters_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (mFormLoading) return;
             if (CboFilters.SelectedIndex == -1) return;
             // The filter's name is remembered in the config as the last selected filter.
             mConfig.LastSelectedFilter = (CboFilters.SelectedItem as Filter).Name;
