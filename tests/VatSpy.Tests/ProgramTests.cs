@@ -308,6 +308,23 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
         }
 
         [Fact]
+        public void PanningClearsThePickedBookmark_PickingItAgainLoadsIt()
+        {
+            var london = new MapBookmark(new WorldPoint(51.5, -0.5), 10, "London");
+            mConfig.MapBookmarks.Add(new MapBookmark(new WorldPoint(42.4, -71), 6, "Boston"));
+            mConfig.MapBookmarks.Add(london);
+            var main = ShowMainForm();
+            var bookmarks = (ToolStripComboBox)ToolbarItem(main, "CboMapBookmarks");
+
+            bookmarks.SelectedItem = london;
+            mKernel.Get<IMapManager>().Pan(50, 20);
+            Assert.Equal(-1, bookmarks.SelectedIndex);
+            Assert.NotEqual(london.Center, mConfig.LastMapCenter);
+            bookmarks.SelectedItem = london;
+            Assert.Equal(london.Center, mConfig.LastMapCenter);
+        }
+
+        [Fact]
         public void DeletingAFilterInTheSettingsReachesTheMainWindow()
         {
             var kept = new Filter { Name = "Kept", Cids = { "1300001" } };

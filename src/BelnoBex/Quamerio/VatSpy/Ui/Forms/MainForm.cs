@@ -665,11 +665,11 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
 
         private void MapManager_MapPanned(object sender, EventArgs e) {
             this.CboMapBookmarks.SelectedIndexChanged -= CboMapBookmarks_SelectedIndexChanged;
-            this.CboMapBookmarks.SelectedIndex = -1;
+            this.CboMapBookmarks.ComboBox.SelectedIndex = -1;
             // Both lines set the same index on purpose to make sure the selection is cleared. The
             // SelectedIndexChanged handler is detached around them, so panning the map clears the
             // bookmark selection without jumping to that bookmark.
-            this.CboMapBookmarks.SelectedIndex = -1;
+            this.CboMapBookmarks.ComboBox.SelectedIndex = -1;
             this.CboMapBookmarks.SelectedIndexChanged += CboMapBookmarks_SelectedIndexChanged;
         }
 
