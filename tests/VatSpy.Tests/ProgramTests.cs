@@ -107,14 +107,17 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
             Assert.Same(main, mKernel.Get<IFormFactory>().CreateMainForm());
 
             var flights = 0;
+            var connections = "";
             Run(context, () =>
             {
                 flights = Dialogs.Find<DataGridView>(main, "GridFlights").Rows.Count;
+                connections = Dialogs.Find<StatusStrip>(main, "StatMain").Items["LblConnections"].Text;
                 if (startup.IsDisposed && flights > 0)
                     main.Close();
             });
 
             Assert.Equal(6, flights);
+            Assert.Equal("12 total connections (5 pilots, 5 controllers, 1 ATIS, 1 observer)", connections);
             Assert.Empty(mDialogs.Boxes);
             // closing the main window saves the config
             Assert.True(File.Exists(Path.Combine(mDataPath, "VATSpyConfig.xml")));

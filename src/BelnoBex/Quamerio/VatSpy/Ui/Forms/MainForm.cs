@@ -716,10 +716,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
 
                 // Update the connection counts
                 var pilotCount = this.mSnapshotManager.CurrentSnapshot.Flights.Values.Count(x => !x.Prefile);
-                // Controllers exclude NONE and ATIS only. Observers, which are Facility.OBS, are
-                // therefore counted in both controllerCount and observerCount, so they appear
-                // twice in the total.
-                var controllerCount = this.mSnapshotManager.CurrentSnapshot.Atc.Values.Count(x => x.Facility != Facility.NONE && x.Facility != Facility.ATIS);
+                // Controllers exclude NONE, ATIS and OBS, so observers are counted only in observerCount.
+                var controllerCount = this.mSnapshotManager.CurrentSnapshot.Atc.Values.Count(x => x.Facility != Facility.NONE && x.Facility != Facility.ATIS && x.Facility != Facility.OBS);
                 var atisCount = this.mSnapshotManager.CurrentSnapshot.Atc.Values.Count(x => x.Facility == Facility.ATIS);
                 var observerCount = this.mSnapshotManager.CurrentSnapshot.Atc.Values.Count(x => x.Facility == Facility.OBS);
                 var connectionCount = pilotCount + controllerCount + atisCount + observerCount;
