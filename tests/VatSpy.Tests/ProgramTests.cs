@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BelnoBex.Quamerio.VatSpy.Config;
 using BelnoBex.Quamerio.VatSpy.Core;
@@ -121,6 +122,40 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
             Assert.Empty(mDialogs.Boxes);
             // closing the main window saves the config
             Assert.True(File.Exists(Path.Combine(mDataPath, "VATSpyConfig.xml")));
+        }
+
+        [Fact]
+        public void PingingAServerThatCannotBeFoundShowsFailedPings()
+        {
+            var state = Path.Combine(mDataPath, "state");
+            Directory.CreateDirectory(state);
+            var folder = Path.GetDirectoryName(typeof(Bindings).Assembly.Location);
+            File.WriteAllText(Path.Combine(state, "network.json"), File.ReadAllText(Path.Combine(folder, "state", "network.json")).Replace("\"localhost\"", "\"nonexistent.invalid\""));
+            var pings = "";
+
+            using (var network = StandIn.Start(state))
+            {
+                Settings.Default["NetworkStatusUrl"] = network.BaseUrl;
+                var context = mKernel.Get<VatSpyAppContext>();
+                var main = mKernel.Get<MainForm>();
+                var servers = Dialogs.Find<DataGridView>(main, "GridNetworkServers");
+                var clicked = false;
+                Run(context, () =>
+                {
+                    if (!clicked && servers.Rows.Count > 0)
+                    {
+                        // a click on the first cell pings the row's server
+                        typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(servers, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                        clicked = true;
+                    }
+                    pings = clicked ? string.Join(" ", Enumerable.Range(1, 5).Select(i => servers.Rows[0].Cells["P" + i].Value)) : "";
+                    if (pings == "? ? ? ? ?")
+                        main.Close();
+                });
+            }
+
+            Assert.Equal("? ? ? ? ?", pings);
         }
 
         [Theory]

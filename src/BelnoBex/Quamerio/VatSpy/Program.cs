@@ -39,8 +39,8 @@ namespace BelnoBex.Quamerio.VatSpy
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Menu animation and selection fade are switched off system-wide while the app runs.
-            // The flags record which were on, so only those are switched back on after
-            // Application.Run returns.
+            // The flags record which were on, so only those are switched back on when Main
+            // ends.
             bool doRedoMenuAnimation = false;
             if (SystemInformation.IsMenuAnimationEnabled)
             {
@@ -67,6 +67,10 @@ namespace BelnoBex.Quamerio.VatSpy
                               "Please reinstall " + Application.ProductName + ".";
 
                 MessageBox.Show(text, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (doRedoMenuAnimation)
+                    SystemParametersInfo(SPI_SETMENUANIMATION, 0, true, 0);
+                if (doRedoSelectionFade)
+                    SystemParametersInfo(SPI_SETSELECTIONFADE, 0, true, 0);
                 return;
             }
 
@@ -90,6 +94,10 @@ namespace BelnoBex.Quamerio.VatSpy
                               ex.Message;
 
                 MessageBox.Show(text, "Error Loading Config", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (doRedoMenuAnimation)
+                    SystemParametersInfo(SPI_SETMENUANIMATION, 0, true, 0);
+                if (doRedoSelectionFade)
+                    SystemParametersInfo(SPI_SETSELECTIONFADE, 0, true, 0);
                 return;
             }
 

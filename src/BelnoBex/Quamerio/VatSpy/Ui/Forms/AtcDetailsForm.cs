@@ -124,10 +124,10 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                             if (fb.Bounds.MaxLat > rect.MaxLat)
                                 rect.MaxLat = fb.Bounds.MaxLat;
                         }
-
-                        (Owner as MainForm).ShowMap();
-                        mMapManager.ZoomToRectangle(ZoomDirection.In, rect, 30);
                     }
+
+                    (Owner as MainForm).ShowMap();
+                    mMapManager.ZoomToRectangle(ZoomDirection.In, rect, 30);
                 }
                 else
                 {

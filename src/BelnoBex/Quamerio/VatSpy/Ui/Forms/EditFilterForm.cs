@@ -133,7 +133,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                     title = " Add Callsign Pattern";
                     prompt = "Enter a flight callsign pattern. Use an asterisk to define a wildcard:";
                     description = "The callsign pattern must consist of only letters, numbers, underscores, dashes, or asterisks.";
-                    pattern = @"^[\*\w]+$";
+                    pattern = @"^[\*\w\-]+$";
                     list = lstFlightCallsignPatterns;
                     break;
 
@@ -176,6 +176,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 if (!list.Items.Contains(response))
                     list.Items.Add(response);
             }
+            input.Dispose();
         }
 
         private void DeleteButton_Click(object sender, EventArgs e)
@@ -240,6 +241,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 
                 RepopulateCIDList();
             }
+            input.Dispose();
         }
 
         private void btnDelCID_Click(object sender, EventArgs e)

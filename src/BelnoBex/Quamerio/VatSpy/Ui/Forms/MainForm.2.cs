@@ -65,11 +65,13 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                     // ShowDialog blocks the UI until the user closes the form; passing this makes
                     // the main form its owner.
                     errorForm.ShowDialog(this);
+                    errorForm.Dispose();
                     break;
                 case SnapshotRefreshErrorType.StaleData:
                     UpdateStatusLabel("Data file is out of date!", true);
                     RefreshErrorForm staleDataForm = mFormFactory.CreateRefreshErrorForm(args);
                     staleDataForm.ShowDialog(this);
+                    staleDataForm.Dispose();
                     break;
             }
 

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -879,8 +880,17 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             var buffer = Encoding.ASCII.GetBytes(pingData);
             for (var i = 1; i <= 5; i += 1)
             {
-                var pingReply = pingSender.Send(address, 2000, buffer, pingOptions);
-                if (pingReply.Status == IPStatus.Success)
+                PingReply pingReply = null;
+                try
+                {
+                    pingReply = pingSender.Send(address, 2000, buffer, pingOptions);
+                }
+                catch (Exception ex) when (ex is PingException || ex is SocketException)
+                {
+                    // No network, or an address that can't be resolved, fails the ping (Mono
+                    // throws the SocketException that Windows wraps in a PingException).
+                }
+                if (pingReply != null && pingReply.Status == IPStatus.Success)
                 {
                     ShowNetworkServerPingResult(address, i, (int) pingReply.RoundtripTime);
                 }
@@ -890,6 +900,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                     ShowNetworkServerPingResult(address, i, -1);
                 }
             }
+            pingSender.Dispose();
         }
     }
 }

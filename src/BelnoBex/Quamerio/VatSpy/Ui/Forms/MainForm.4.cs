@@ -202,6 +202,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 if (result != DialogResult.OK || prompt.Response == "")
                 {
                     validResponse = true;
+                    prompt.Dispose();
                     break;
                 }
 
@@ -219,6 +220,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 if (reject)
                 {
                     MessageBox.Show(this, "Another map bookmark already exists with that name. Please choose another.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    prompt.Dispose();
                     continue;
                 }
 
@@ -227,6 +229,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 (CboMapBookmarks.ComboBox.DataSource as BindingSource).ResetBindings(false);
                 CboMapBookmarks.SelectedItem = newBookmark;
                 validResponse = true;
+                prompt.Dispose();
             }
         }
 
@@ -258,6 +261,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 RepopulateFilteredControllersGrid();
                 RepopulateFilteredFlightsGrid();
             }
+            form.Dispose();
         }
 
         private void CboFilters_SelectedIndexChanged(object sender, EventArgs e)
@@ -421,6 +425,9 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             menu.Items[0].Font = boldFont;
 
             menu.Items.Add(new ToolStripSeparator());
+
+            // The menu and its font are released once it has closed and its click is handled.
+            menu.Closed += (s, e) => BeginInvoke(new Action(() => { menu.Dispose(); boldFont.Dispose(); }));
 
             return menu;
         }

@@ -113,12 +113,10 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 									if (boundary.Bounds.MinLat < bounds.MinLat) bounds.MinLat = boundary.Bounds.MinLat;
 									if (boundary.Bounds.MaxLat > bounds.MaxLat) bounds.MaxLat = boundary.Bounds.MaxLat;
 								}
-								// Zooming runs inside the loop, once per member FIR, so the map
-								// passes through each partial union and ends on the rectangle
-								// covering every FIR found.
-								TabControlMain.SelectTab(TabPageMap);
-								mMapManager.ZoomToRectangle(ZoomDirection.In, bounds, 30);
 							}
+							// The map zooms once, to the rectangle covering every FIR found.
+							TabControlMain.SelectTab(TabPageMap);
+							mMapManager.ZoomToRectangle(ZoomDirection.In, bounds, 30);
 							mMapManager.SaveView();
 						}
 					}
@@ -207,9 +205,11 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 			if (e.Index == -1) return;
 			var fav = CboFavorites.Items[e.Index] as Favorite;
 			e.DrawBackground();
-			if (fav.IsHeader) e.Graphics.FillRectangle(new SolidBrush(Color.Gainsboro), e.Bounds);
-			var font = new Font(CboFavorites.Font, fav.IsHeader ? FontStyle.Bold : FontStyle.Regular);
-			e.Graphics.DrawString(fav.Name, font, new SolidBrush(CboFavorites.ForeColor), e.Bounds);
+			if (fav.IsHeader)
+				using (var headerBrush = new SolidBrush(Color.Gainsboro)) e.Graphics.FillRectangle(headerBrush, e.Bounds);
+			using (var font = new Font(CboFavorites.Font, fav.IsHeader ? FontStyle.Bold : FontStyle.Regular))
+			using (var brush = new SolidBrush(CboFavorites.ForeColor))
+				e.Graphics.DrawString(fav.Name, font, brush, e.Bounds);
 		}
 
 		private void TxtJump_TextChanged(object sender, EventArgs e)

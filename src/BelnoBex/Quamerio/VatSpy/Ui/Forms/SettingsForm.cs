@@ -1493,6 +1493,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 MainForm main = this.Owner as MainForm;
                 main.FilterEdited(filter);
             }
+            frmEditFilter.Dispose();
         }
 
         private void ApplySettings()
@@ -1612,6 +1613,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 
                 this.btnApply.Enabled = true;
             }
+            dlg.Dispose();
         }
 
         private void SetFontButtonText()
