@@ -805,8 +805,9 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 for (var i = 0; i < results.Count; i += 1)
                 {
                     // Result index i in the list is shown in column i + 1, because ping columns
-                    // are numbered from 1.
-                    ShowNetworkServerPingResult(address, i + 1, results[i]);
+                    // are numbered from 1. Pings still pending stay empty.
+                    if (results[i] != PING_PENDING)
+                        ShowNetworkServerPingResult(address, i + 1, results[i]);
                 }
             }
         }
@@ -856,6 +857,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 // ParameterizedThreadStart takes one object.
                 var thread = new Thread(PingNetworkServer);
                 var address = GridNetworkServers.Rows[e.RowIndex].Cells["Address"].Value.ToString();
+                // The last round's results are dropped, so the new round's slots start pending.
+                mNetworkServerPingResults.Remove(address);
                 thread.Start(address);
             }
         }

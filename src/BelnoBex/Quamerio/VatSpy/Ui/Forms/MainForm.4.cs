@@ -27,9 +27,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             // Add the result to our list.
             if (!mNetworkServerPingResults.ContainsKey(address))
             {
-                // The list is created with five zeros, one per ping slot. A slot that has not been
-                // written yet still holds 0 when it is read.
-                mNetworkServerPingResults.Add(address, new List<int> { 0, 0, 0, 0, 0 });
+                // The list is created with five slots, one per ping, pending until answered.
+                mNetworkServerPingResults.Add(address, new List<int> { PING_PENDING, PING_PENDING, PING_PENDING, PING_PENDING, PING_PENDING });
             }
             // The sequence must run from 1 to 5, because it is used both as a 1-based index into
             // the five-slot list and to build the grid column names "P1" to "P5". Any other value
@@ -88,10 +87,9 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 
                         if (count > 0)
                         {
-                            // total / count is integer division, so the fraction is dropped before
-                            // the value reaches the double. For example, pings of 101 and 102 give
-                            // 203 / 2 = 101.
-                            double avg = total / count;
+                            // Convert.ToInt32 rounds half to even: pings of 101 and 102 give 101.5,
+                            // shown as 102.
+                            double avg = (double) total / count;
                             int avgPing = Convert.ToInt32(avg);
 
                             row.Cells["AvgPing"].Value = avgPing;

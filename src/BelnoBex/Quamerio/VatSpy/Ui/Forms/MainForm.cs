@@ -15,6 +15,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
         #region Constants
         private const double SHOW_FLIGHT_ON_MAP_ZOOM = 0.2;
         private const string MAIN_HELP_URL = "https://vatspy.example/index.php#docs";
+        // A ping slot not answered yet; -1 is a failed ping.
+        private const int PING_PENDING = -2;
         #endregion
 
         #region Non-public member variables
@@ -310,9 +312,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
                     this.BtnAddMapBookmark.Enabled = true;
 
                     this.BtnShowFlights.Enabled = true;
-                    // Dependent toggles follow their parent setting. Callsigns require flights to
-                    // be shown, FIR labels require FIRs, and filtered highlighting requires
-                    // callsigns.
+                    // Dependent toggles follow their parent setting. Callsigns and filtered
+                    // highlighting require flights to be shown, and FIR labels require FIRs.
                     this.BtnShowFlightCallsigns.Enabled = this.mConfig.MapShowFlights;
                     this.BtnShowAtc.Enabled = true;
                     this.BtnShowFirs.Enabled = true;
@@ -322,7 +323,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
                     this.BtnShowUnstaffedAirports.Enabled = true;
                     this.BtnShowInactiveAirports.Enabled = true;
                     this.BtnShowOpsCounts.Enabled = true;
-                    this.BtnHighlightFiltered.Enabled = this.mConfig.MapShowFlightCallsigns;
+                    this.BtnHighlightFiltered.Enabled = this.mConfig.MapShowFlights;
 
                     this.BtnClearMapMarkings.Enabled = true;
                     break;

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -695,7 +696,9 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
                     for (int i = 0; i < pingResults.Count; i++)
                     {
                         // Stored results are zero-based, while sequence numbers run from 1 to 5.
-                        ShowNetworkServerPingResult(address, i + 1, pingResults[i]);
+                        // Attempts still pending stay empty.
+                        if (pingResults[i] != PING_PENDING)
+                            ShowNetworkServerPingResult(address, i + 1, pingResults[i]);
                     }
                 }
             }
@@ -750,6 +753,8 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
                 // The address is read on the UI thread before the worker starts, because the
                 // worker must not touch the grid.
                 var address = GridNetworkServers.Rows[e.RowIndex].Cells["Address"].Value.ToString();
+                // The last round's results are dropped, so the new round's slots start pending.
+                mNetworkServerPingResults.Remove(address);
                 thread.Start(address);
             }
         }
@@ -775,8 +780,17 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
             {
                 // Five attempts are sent one after another, each with a 2000 ms timeout, so
                 // results arrive in sequence order.
-                var reply = pingSender.Send(address, 2000, buffer, pingOptions);
-                if (reply.Status == IPStatus.Success)
+                PingReply reply = null;
+                try
+                {
+                    reply = pingSender.Send(address, 2000, buffer, pingOptions);
+                }
+                catch (Exception ex) when (ex is PingException || ex is SocketException)
+                {
+                    // No network, or an address that can't be resolved, fails the attempt (Mono
+                    // throws the SocketException that Windows wraps in a PingException).
+                }
+                if (reply != null && reply.Status == IPStatus.Success)
                 {
                     ShowNetworkServerPingResult(address, i, (int)reply.RoundtripTime);
                 }
@@ -787,6 +801,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
                     ShowNetworkServerPingResult(address, i, -1);
                 }
             }
+            pingSender.Dispose();
         }
 
         /// <summary>Shows a ping result for a network server in the grid</summary>
@@ -803,8 +818,8 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
             // Add to results dictionary
             if (!mNetworkServerPingResults.ContainsKey(address))
             {
-                // Each address gets five slots, one per attempt, starting at zero.
-                mNetworkServerPingResults.Add(address, new List<int>() { 0, 0, 0, 0, 0 });
+                // Each address gets five slots, one per attempt, pending until answered.
+                mNetworkServerPingResults.Add(address, new List<int>() { PING_PENDING, PING_PENDING, PING_PENDING, PING_PENDING, PING_PENDING });
             }
             // The sequence runs 1 to 5, so sequence 3 writes slot 2.
             mNetworkServerPingResults[address][sequence - 1] = result;

@@ -141,6 +141,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
         if (result != DialogResult.OK || promptDialog.Response == string.Empty)
         {
           finished = true;
+          promptDialog.Dispose();
           continue;
         }
 
@@ -175,6 +176,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
 
           finished = true;
         }
+        promptDialog.Dispose();
       }
     }
 
@@ -198,6 +200,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
       var filter = new Filter();
       var dialog = new EditFilterForm(filter, true);
       DialogResult result = dialog.ShowDialog();
+      dialog.Dispose();
       // If the dialog is cancelled, the new filter is thrown away and never added to the config.
       if (result != DialogResult.OK)
       {
@@ -391,6 +394,9 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
       menu.Items[0].Font = boldFont;
 
       menu.Items.Add(new ToolStripSeparator());
+
+      // The menu and its font are released once it has closed and its click is handled.
+      menu.Closed += (s, e) => BeginInvoke(new Action(() => { menu.Dispose(); boldFont.Dispose(); }));
 
       return menu;
     }

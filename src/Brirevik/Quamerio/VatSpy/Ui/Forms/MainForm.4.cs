@@ -139,12 +139,11 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
                                 if (fir.Bounds.MaxLat > firExtremeties.MaxLat)
                                     firExtremeties.MaxLat = fir.Bounds.MaxLat;
                             }
-                            // Selecting the tab and zooming run inside the loop, once per member
-                            // FIR, so the final zoom uses the rectangle after the last member has
-                            // been merged.
-                            TabControlMain.SelectTab(TabPageMap);
-                            mMapManager.ZoomToRectangle(ZoomDirection.In, firExtremeties, 30);
                         }
+                        // The map zooms once, to the rectangle after the last member has been
+                        // merged.
+                        TabControlMain.SelectTab(TabPageMap);
+                        mMapManager.ZoomToRectangle(ZoomDirection.In, firExtremeties, 30);
                     }
                     else if (mDataManager.FirBoundaries.ContainsKey(atc.FirIcao))
                     {
@@ -273,10 +272,12 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
             // Header entries get a grey background and bold text to set them apart from selectable
             // favourites.
             if (fav.IsHeader)
-                e.Graphics.FillRectangle(new SolidBrush(Color.Gainsboro), e.Bounds);
+                using (var headerBrush = new SolidBrush(Color.Gainsboro))
+                    e.Graphics.FillRectangle(headerBrush, e.Bounds);
 
-            var font = new Font(CboFavorites.Font, fav.IsHeader ? FontStyle.Bold : FontStyle.Regular);
-            e.Graphics.DrawString(fav.Name, font, new SolidBrush(CboFavorites.ForeColor), e.Bounds);
+            using (var font = new Font(CboFavorites.Font, fav.IsHeader ? FontStyle.Bold : FontStyle.Regular))
+            using (var brush = new SolidBrush(CboFavorites.ForeColor))
+                e.Graphics.DrawString(fav.Name, font, brush, e.Bounds);
         }
 
         #endregion

@@ -21,6 +21,8 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
         private const int SC_RESTORE = 0xF120;
 
         private const string MAIN_HELP_URL = "http://www.docs-site.example/VATSpy/index.php#docs";
+        // A ping slot not answered yet; -1 is a failed attempt.
+        private const int PING_PENDING = -2;
         private readonly AtcDetailsForm mAtcDetailsForm;
 
         private readonly FlightDetailsForm mFlightDetailsForm;
@@ -278,14 +280,15 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
                     BtnAddMapBookmark.Enabled = true;
                     BtnShowFlights.Enabled = true;
                     // Dependent toggles are enabled only when the option they refine is on, for
-                    // example callsign labels only while flights are shown.
+                    // example callsign labels and filtered highlighting only while flights are
+                    // shown.
                     BtnShowFlightCallsigns.Enabled = mConfig.MapShowFlights;
                     BtnShowAtc.Enabled = true;
                     BtnShowFirs.Enabled = true;
                     BtnShowFirLabels.Enabled = mConfig.MapShowFirs;
                     BtnShowStaffedAirports.Enabled = true;
                     BtnShowInactiveAirports.Enabled = true;
-                    BtnHighlightFiltered.Enabled = mConfig.MapShowFlightCallsigns;
+                    BtnHighlightFiltered.Enabled = mConfig.MapShowFlights;
                     BtnClearMapMarkings.Enabled = true;
                     break;
                 case "TabPageControllers":
@@ -607,12 +610,12 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
                     $"{mSnapshotManager.CurrentSnapshot.LastUpdated.ToString("HH:mm")} GMT",
                     false);
 
-                // Prefiled flight plans are not counted as connected pilots, and ATC excludes NONE
-                // and ATIS entries, which have their own count.
+                // Prefiled flight plans are not counted as connected pilots, and ATC excludes NONE,
+                // ATIS and OBS entries, which have their own counts.
                 var pilotCount = mSnapshotManager.CurrentSnapshot.Flights.Values.Count(x => !x.Prefile);
                 var atcCount =
                     mSnapshotManager.CurrentSnapshot.Atc.Values.Count(
-                        x => x.Facility != Facility.NONE && x.Facility != Facility.ATIS);
+                        x => x.Facility != Facility.NONE && x.Facility != Facility.ATIS && x.Facility != Facility.OBS);
                 var atisCount = mSnapshotManager.CurrentSnapshot.Atc.Values.Count(x => x.Facility == Facility.ATIS);
                 var observerCount = mSnapshotManager.CurrentSnapshot.Atc.Values.Count(x => x.Facility == Facility.OBS);
                 var totalCount = pilotCount + atcCount + atisCount + observerCount;
@@ -660,11 +663,13 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
                     UpdateStatusLabel("Error downloading data!", true);
                     var networkForm = mFormFactory.CreateRefreshErrorForm(args);
                     networkForm.ShowDialog(this);
+                    networkForm.Dispose();
                     break;
                 case Brirevik.Quamerio.VatSpy.Snapshots.SnapshotRefreshErrorType.StaleData:
                     UpdateStatusLabel("Data file is out of date!", true);
                     var staleForm = mFormFactory.CreateRefreshErrorForm(args);
                     staleForm.ShowDialog(this);
+                    staleForm.Dispose();
                     break;
             }
         }
