@@ -18,6 +18,8 @@ namespace VATSpy
         private string mSelectedAirport     = "KBOS";
 
         private Dictionary<string, List<int>> mNetworkServerPingResults = new Dictionary<string, List<int>>();
+        // A ping slot not answered yet; -1 is a failed attempt.
+        private const int PING_PENDING = -2;
 
         private List<Favorite> mFavorites = new List<Favorite>();
 
@@ -188,14 +190,15 @@ namespace VATSpy
                     btnAddMapBookmark.Enabled = true;
                     btnShowFlights.Enabled = true;
                     // Sub-options are enabled only while the layer they refine is shown, for
-                    // example FIR labels only with FIRs.
+                    // example FIR labels only with FIRs, and filtered highlighting only with
+                    // flights.
                     btnShowFlightCallsigns.Enabled = VATSpyConfig.Instance.MapShowFlights;
                     btnShowATC.Enabled = true;
                     btnShowFIRs.Enabled = true;
                     btnShowFIRLabels.Enabled = VATSpyConfig.Instance.MapShowFIRs;
                     btnShowStaffedAirports.Enabled = true;
                     btnShowInactiveAirports.Enabled = true;
-                    btnHighlightFiltered.Enabled = VATSpyConfig.Instance.MapShowFlightCallsigns;
+                    btnHighlightFiltered.Enabled = VATSpyConfig.Instance.MapShowFlights;
                     btnClearMapMarkings.Enabled = true;
                     break;
                 case "tabPageControllers":
@@ -612,6 +615,7 @@ namespace VATSpy
                         UpdateStatusLabel("Error downloading data!", true);
                         RefreshErrorForm ref1 = new RefreshErrorForm(args);
                         ref1.ShowDialog(this);
+                        ref1.Dispose();
                         break;
 
                     case DataRefreshErrorType.NoEnabledServers:
@@ -631,6 +635,7 @@ namespace VATSpy
                         UpdateStatusLabel("Data file is out of date!", true);
                         RefreshErrorForm ref2 = new RefreshErrorForm(args);
                         ref2.ShowDialog(this);
+                        ref2.Dispose();
                         break;
                 }
             }

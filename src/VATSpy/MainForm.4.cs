@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
@@ -254,6 +255,8 @@ namespace VATSpy
                 //Ping new server
                 var thread = new Thread(PingNetworkServer);
                 var address = dgNetworkServers.Rows[e.RowIndex].Cells["Address"].Value.ToString();
+                // The last round's results are dropped, so the new round's slots start pending.
+                mNetworkServerPingResults.Remove(address);
                 thread.Start(address);
             }
         }
@@ -278,9 +281,18 @@ namespace VATSpy
             for (var i = 1; i <= 5; i++)
             {
                 // Ping.Send blocks for up to 2000 ms for each attempt.
-                var result = ping.Send(address, 2000, bytes, options);
+                PingReply result = null;
+                try
+                {
+                    result = ping.Send(address, 2000, bytes, options);
+                }
+                catch (Exception ex) when (ex is PingException || ex is SocketException)
+                {
+                    // No network, or an address that can't be resolved, fails the attempt (Mono
+                    // throws the SocketException that Windows wraps in a PingException).
+                }
 
-                if (result.Status == IPStatus.Success)
+                if (result != null && result.Status == IPStatus.Success)
                 {
                     ShowNetworkServerPingResult(address, i, (int)result.RoundtripTime);
                 }
@@ -291,6 +303,7 @@ namespace VATSpy
                     ShowNetworkServerPingResult(address, i, -1);
                 }
             }
+            ping.Dispose();
         }
 
         #endregion Event Handlers
@@ -789,8 +802,9 @@ namespace VATSpy
                     for (var i = 0; i < results.Count; i++)
                     {
                         // Stored results are zero-based, while the ping columns are numbered from
-                        // 1. For example, results[0] fills P1.
-                        ShowNetworkServerPingResult(address, i + 1, results[i]);
+                        // 1. For example, results[0] fills P1. Attempts still pending stay empty.
+                        if (results[i] != PING_PENDING)
+                            ShowNetworkServerPingResult(address, i + 1, results[i]);
                     }
                 }
             }

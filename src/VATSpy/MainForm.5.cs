@@ -23,10 +23,9 @@ namespace VATSpy
                 return;
             }
 
-            // The first result for an address creates its five slots, all zero; a slot not yet
-            // written still reads as a 0 ms ping when the average is taken.
+            // The first result for an address creates its five slots, pending until answered.
             if (!mNetworkServerPingResults.ContainsKey(address))
-                mNetworkServerPingResults.Add(address, new List<int>() { 0, 0, 0, 0, 0 });
+                mNetworkServerPingResults.Add(address, new List<int>() { PING_PENDING, PING_PENDING, PING_PENDING, PING_PENDING, PING_PENDING });
 
             // sequence is 1-based (1..5) and indexes the five-slot list; a value outside 1..5
             // throws here, and the same value selects the grid column "P1".."P5" below.
@@ -83,10 +82,9 @@ namespace VATSpy
                             // as "?" and no division by zero happens.
                             if (count > 0)
                             {
-                                // total / count is integer division, so the fraction is dropped
-                                // before the double is made; for example pings 90, 95 and 100 give
-                                // 285 / 3 = 95, and 91, 92 give 183 / 2 = 91, not 91.5.
-                                double avgDouble = total / count;
+                                // Convert.ToInt32 rounds half to even; for example pings 90, 95 and
+                                // 100 give 95, and 91, 92 give 91.5, shown as 92.
+                                double avgDouble = (double)total / count;
                                 int avg = Convert.ToInt32(avgDouble);
                                 row.Cells["AvgPing"].Value = avg;
                                 if (avg < 100)
@@ -245,6 +243,7 @@ namespace VATSpy
                 }
                 else
                     valid = true;
+                box.Dispose();
             }
         }
 
@@ -264,6 +263,7 @@ namespace VATSpy
             Filter newFilter = new Filter();
             EditFilterForm form = new EditFilterForm(newFilter, true);
             DialogResult result = form.ShowDialog();
+            form.Dispose();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 // The filter is only added to the config when the edit dialog returns OK; on
@@ -456,6 +456,9 @@ namespace VATSpy
 
             // Add a separator after the title
             menu.Items.Add(new ToolStripSeparator());
+
+            // The menu and its font are released once it has closed and its click is handled.
+            menu.Closed += (s, e) => BeginInvoke(new Action(() => { menu.Dispose(); f.Dispose(); }));
 
             return menu;
         }
@@ -731,10 +734,9 @@ namespace VATSpy
             // 32-character key.
             string hashKey = string.Format("{0}{1}", SIMROUTES_PRIVATE_KEY1.ToString("x16"), SIMROUTES_PRIVATE_KEY2.ToString("x16"));
             string hash = GetSimRoutesHash(flight.PlannedDep, flight.PlannedDest, flight.Route, hashKey);
-            // Only the route is escaped; the departure and arrival codes are put into the query
-            // string as they are.
+            // The departure, arrival and route are escaped for the query string.
             OpenURL(string.Format("http://www.simroutes.com/fb2/vatspy.aspx?app=vatspy&dep={0}&arr={1}&route={2}&hash={3}", 
-                        flight.PlannedDep, flight.PlannedDest, Uri.EscapeDataString(flight.Route), hash));
+                        Uri.EscapeDataString(flight.PlannedDep), Uri.EscapeDataString(flight.PlannedDest), Uri.EscapeDataString(flight.Route), hash));
         }
 
         private void OnATCContextMenuClick(object sender, EventArgs e)

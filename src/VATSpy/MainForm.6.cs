@@ -133,14 +133,12 @@ namespace VATSpy
                                 if (fir.Bounds.MinLat < uirBounds.MinLat) uirBounds.MinLat = fir.Bounds.MinLat;
                                 if (fir.Bounds.MaxLat > uirBounds.MaxLat) uirBounds.MaxLat = fir.Bounds.MaxLat;
                             }
-                            // This selects the map and zooms once per member FIR, inside the loop,
-                            // so each pass zooms to the box grown so far; the last pass leaves the
-                            // view on the full union.
-                            tabControlMain.SelectTab(tabPageMap);
-                            // The final argument is 30 here and 0 for airports; both are passed
-                            // through to ZoomToRectangle unchanged.
-                            MapManager.Instance.ZoomToRectangle(ZoomDirection.In, uirBounds, 30);
                         }
+                        // This selects the map and zooms once, to the union of the member FIRs.
+                        tabControlMain.SelectTab(tabPageMap);
+                        // The final argument is 30 here and 0 for airports; both are passed
+                        // through to ZoomToRectangle unchanged.
+                        MapManager.Instance.ZoomToRectangle(ZoomDirection.In, uirBounds, 30);
                     }
                     else
                     {
@@ -212,6 +210,7 @@ namespace VATSpy
             String input = dep + dest + route + key;
             MD5CryptoServiceProvider x = new MD5CryptoServiceProvider();
             byte[] data = x.ComputeHash(Encoding.Default.GetBytes(input));
+            x.Dispose();
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < data.Length; i++)
                 sb.Append(data[i].ToString("x2"));
@@ -254,9 +253,11 @@ namespace VATSpy
             e.DrawBackground();
             // Headers get a gray fill on top of the default background; regular favorites keep the
             // normal selection colours.
-            if (f.IsHeader) e.Graphics.FillRectangle(new SolidBrush(Color.Gainsboro), e.Bounds);
-            Font font = new Font(cboFavorites.Font, f.IsHeader ? FontStyle.Bold : FontStyle.Regular);
-            e.Graphics.DrawString(f.Name, font, new SolidBrush(cboFavorites.ForeColor), e.Bounds);
+            if (f.IsHeader)
+                using (SolidBrush headerBrush = new SolidBrush(Color.Gainsboro)) e.Graphics.FillRectangle(headerBrush, e.Bounds);
+            using (Font font = new Font(cboFavorites.Font, f.IsHeader ? FontStyle.Bold : FontStyle.Regular))
+            using (SolidBrush brush = new SolidBrush(cboFavorites.ForeColor))
+                e.Graphics.DrawString(f.Name, font, brush, e.Bounds);
         }
 
         private void txtJump_TextChanged(object sender, EventArgs e)

@@ -63,7 +63,7 @@ namespace VATSpy
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Menu animation is a system-wide setting, so it is switched off only if it was on,
-            // and that is remembered so it can be turned back on after the message loop.
+            // and that is remembered so it can be turned back on when Main ends.
             if (SystemInformation.IsMenuAnimationEnabled)
             {
                 sReenableMenuAnimation = true;
@@ -85,6 +85,10 @@ namespace VATSpy
                 string message = "The " + Application.ProductName + " application data folder does not exist! " +
                     "Please reinstall " + Application.ProductName + ".";
                 MessageBox.Show(message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (sReenableMenuAnimation)
+                    SystemParametersInfo(SPI_SETMENUANIMATION, 0, true, 0);
+                if (sReenableSelectionFade)
+                    SystemParametersInfo(SPI_SETSELECTIONFADE, 0, true, 0);
                 return;
             }
 
@@ -93,6 +97,10 @@ namespace VATSpy
             {
                 string errorMessage = "The following error occurred while attempting to load configuration object:\n\n" + VATSpyConfig.Instance.Error;
                 MessageBox.Show(errorMessage, "Error Loading Config", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (sReenableMenuAnimation)
+                    SystemParametersInfo(SPI_SETMENUANIMATION, 0, true, 0);
+                if (sReenableSelectionFade)
+                    SystemParametersInfo(SPI_SETSELECTIONFADE, 0, true, 0);
                 return;
             }
 
@@ -128,6 +136,7 @@ namespace VATSpy
 
                 if (VATSpyConfig.Instance.UseDefaultProxy)
                 {
+                    WebRequest.DefaultWebProxy = sDefaultProxy;
                     if (cred != null)
                         WebRequest.DefaultWebProxy.Credentials = cred;
                 }

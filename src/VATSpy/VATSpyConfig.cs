@@ -501,15 +501,16 @@ namespace VATSpy
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof (VATSpyConfig));
-                FileStream stream = new FileStream(path, FileMode.Open);
-                // Load swaps in a new object as the shared instance, so any reference to the old
-                // Instance taken before this line keeps the old values and is not updated.
-                instance = (VATSpyConfig) serializer.Deserialize(stream);
-                // The path has no public property and is never written to the XML, so it must be
-                // set again after deserializing; otherwise Save on the new instance would fail
-                // with "Path is empty".
-                instance.mPath = path;
-                stream.Close();
+                using (FileStream stream = new FileStream(path, FileMode.Open))
+                {
+                    // Load swaps in a new object as the shared instance, so any reference to the
+                    // old Instance taken before this line keeps the old values and is not updated.
+                    instance = (VATSpyConfig) serializer.Deserialize(stream);
+                    // The path has no public property and is never written to the XML, so it must
+                    // be set again after deserializing; otherwise Save on the new instance would
+                    // fail with "Path is empty".
+                    instance.mPath = path;
+                }
             }
             catch (FileNotFoundException)
             {
@@ -550,9 +551,8 @@ namespace VATSpy
                 XmlSerializer serializer = new XmlSerializer(typeof (VATSpyConfig));
                 // StreamWriter creates the file or truncates an existing one before anything is
                 // written.
-                StreamWriter writer = new StreamWriter(mPath);
-                serializer.Serialize(writer, this);
-                writer.Close();
+                using (StreamWriter writer = new StreamWriter(mPath))
+                    serializer.Serialize(writer, this);
             }
             catch (Exception exc)
             {

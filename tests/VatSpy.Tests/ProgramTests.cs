@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using BelnoBex.Quamerio.VatSpy.Config;
@@ -315,6 +316,33 @@ namespace BelnoBex.Quamerio.VatSpy.Tests
                 Dialogs.Click(form, "btnCancel");
             });
             Assert.Equal(10, mConfig.MaxDataAge);
+        }
+
+        [Fact]
+        public void ChoosingTheSystemProxyAgainInTheSettingsDropsTheCustomOne()
+        {
+            var main = ShowMainForm();
+            var factory = mKernel.Get<IFormFactory>();
+            var systemProxy = WebRequest.DefaultWebProxy;
+
+            var form = factory.CreateSettingsForm();
+            mDialogs.Run(form, main, () =>
+            {
+                Dialogs.Find<CheckBox>(form, "chkUseProxy").Checked = true;
+                Dialogs.Find<CheckBox>(form, "chkUseDefaultProxy").Checked = false;
+                Dialogs.Find<TextBox>(form, "txtProxyAddress").Text = "proxy.example";
+                Dialogs.Find<TextBox>(form, "txtProxyPort").Text = "3128";
+                Dialogs.Click(form, "btnOK");
+            });
+            Assert.Equal("proxy.example", ((WebProxy)WebRequest.DefaultWebProxy).Address.Host);
+
+            form = factory.CreateSettingsForm();
+            mDialogs.Run(form, main, () =>
+            {
+                Dialogs.Find<CheckBox>(form, "chkUseDefaultProxy").Checked = true;
+                Dialogs.Click(form, "btnOK");
+            });
+            Assert.Same(systemProxy, WebRequest.DefaultWebProxy);
         }
 
         [Fact]

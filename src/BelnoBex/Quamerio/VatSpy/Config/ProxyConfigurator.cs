@@ -6,6 +6,8 @@ namespace BelnoBex.Quamerio.VatSpy.Config
     public class ProxyConfigurator : IProxyConfigurator
     {
         private readonly IVatSpyConfig mConfig;
+        // The system proxy, kept so that it can be put back after a custom one.
+        private readonly IWebProxy mDefaultProxy = WebRequest.DefaultWebProxy;
 
         public ProxyConfigurator(IVatSpyConfig config)
         {
@@ -13,8 +15,8 @@ namespace BelnoBex.Quamerio.VatSpy.Config
         }
 
         /// <summary>
-        /// When UseProxy is false nothing is touched, and WebRequest.DefaultWebProxy stays as it
-        /// was. The setting is process-wide, so this must run before any download.
+        /// When UseProxy is false, or the system proxy is chosen, WebRequest.DefaultWebProxy is the
+        /// system proxy again. The setting is process-wide, so this must run before any download.
         /// </summary>
         public void Configure()
         {
@@ -36,6 +38,7 @@ namespace BelnoBex.Quamerio.VatSpy.Config
                 {
                     // With the system proxy, only its credentials are replaced. Without a
                     // credential, whatever it already had is kept.
+                    WebRequest.DefaultWebProxy = mDefaultProxy;
                     if (credential != null)
                     {
                         WebRequest.DefaultWebProxy.Credentials = credential;
@@ -52,6 +55,10 @@ namespace BelnoBex.Quamerio.VatSpy.Config
 
                     WebRequest.DefaultWebProxy = proxy;
                 }
+            }
+            else
+            {
+                WebRequest.DefaultWebProxy = mDefaultProxy;
             }
         }
     }
