@@ -196,11 +196,11 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             {
                 InputBox prompt = new InputBox("Enter map bookmark name:", " Add Map Bookmark", @"^[\w \-]+$", "Please enter a name containing only letters, numbers, dashes, underscores and spaces.");
                 DialogResult result = prompt.ShowDialog(this);
+                prompt.Dispose();
 
                 if (result != DialogResult.OK || prompt.Response == "")
                 {
                     validResponse = true;
-                    prompt.Dispose();
                     break;
                 }
 
@@ -218,7 +218,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 if (reject)
                 {
                     MessageBox.Show(this, "Another map bookmark already exists with that name. Please choose another.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    prompt.Dispose();
                     continue;
                 }
 
@@ -227,7 +226,6 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 (CboMapBookmarks.ComboBox.DataSource as BindingSource).ResetBindings(false);
                 CboMapBookmarks.SelectedItem = newBookmark;
                 validResponse = true;
-                prompt.Dispose();
             }
         }
 
