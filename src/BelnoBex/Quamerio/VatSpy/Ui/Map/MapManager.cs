@@ -18,7 +18,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Map
     /// <summary>
     /// Draws the world map into the SimpleOpenGlControl given to Init, longitude and latitude
     /// plainly, wrapping east-west. This part loads the coastline, builds the static display lists
-    /// and text bitmaps and draws the scene; MapManager.2.cs holds the view, MapManager.3.cs the
+    /// and text bitmaps and draws the scene; MapManager.View.cs holds the view, MapManager.Snapshot.cs the
     /// snapshot's layers and the hover popups.
     /// </summary>
     public partial class MapManager : IMapManager
