@@ -62,7 +62,7 @@ namespace BelnoBex.Quamerio.VatSpy.Data
         /// <summary>
         /// Always holds exactly three slots, each (0,0) until assigned.
         /// </summary>
-        public System.Drawing.Point[] FirLabelScreenLoc = new System.Drawing.Point[3];
+        public Point[] FirLabelScreenLoc = new Point[3];
     }
 
     public class UirPositionInfo
@@ -71,7 +71,7 @@ namespace BelnoBex.Quamerio.VatSpy.Data
         /// <summary>
         /// Unlike FirPositionInfo, this array has no initializer and stays null until assigned.
         /// </summary>
-        public System.Drawing.Point[] FirLabelScreenLocs;
+        public Point[] FirLabelScreenLocs;
         public System.Collections.Generic.List<Atc> Members = new System.Collections.Generic.List<Atc>();
         public System.Collections.Generic.List<string> FirIcaos = new System.Collections.Generic.List<string>();
         public System.Collections.Generic.List<WorldPoint> FirCenterLocs = new System.Collections.Generic.List<WorldPoint>();
