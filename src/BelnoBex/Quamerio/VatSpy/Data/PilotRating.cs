@@ -1,8 +1,3 @@
-#region using
-
-
-#endregion
-
 namespace BelnoBex.Quamerio.VatSpy.Data
 {
     /// <summary>
