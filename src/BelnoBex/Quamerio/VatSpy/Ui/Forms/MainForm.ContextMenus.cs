@@ -472,13 +472,13 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 menu.Items.Add(item);
             }
 
-            var stuffItem = new ToolStripMenuItem("Copy Route", null, OnFlightContextMenuClick, "copy_route");
-            stuffItem.Enabled = (flight.Route != "");
-            menu.Items.Add(stuffItem);
+            var menuItem = new ToolStripMenuItem("Copy Route", null, OnFlightContextMenuClick, "copy_route");
+            menuItem.Enabled = (flight.Route != "");
+            menu.Items.Add(menuItem);
 
-            stuffItem = new ToolStripMenuItem("QUAMERIO Member Stats", null, OnFlightContextMenuClick, "quamerio_stats");
-            stuffItem.Enabled = (flight.Cid != "");
-            menu.Items.Add(stuffItem);
+            menuItem = new ToolStripMenuItem("QUAMERIO Member Stats", null, OnFlightContextMenuClick, "quamerio_stats");
+            menuItem.Enabled = (flight.Cid != "");
+            menu.Items.Add(menuItem);
 
             menu.Show(ctrl, loc);
         }
@@ -495,8 +495,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                     break;
 
                 case MapPopupType.Approach:
-                    var apbApccontrollers = (AirportPositionInfo)popupInfo.InfoObject;
-                    title = string.Format("{0} APP/DEP", apbApccontrollers.AppCircleLabel);
+                    var airportInfo = (AirportPositionInfo)popupInfo.InfoObject;
+                    title = string.Format("{0} APP/DEP", airportInfo.AppCircleLabel);
                     break;
 
                 case MapPopupType.StaffedFir:
@@ -517,10 +517,10 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 case MapPopupType.Airport:
                     if (popupInfo.InfoObject != null)
                     {
-                        var apbApccontrollers = (AirportPositionInfo)popupInfo.InfoObject;
+                        var airportInfo = (AirportPositionInfo)popupInfo.InfoObject;
                         bool added = false;
 
-                        foreach (Atc atc in apbApccontrollers.Members)
+                        foreach (Atc atc in airportInfo.Members)
                         {
                             var item = new ToolStripMenuItem(atc.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
                             // Approach popups list only APP and DEP controllers. Airport popups
@@ -550,9 +550,9 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 
                     if (popupInfo.InfoObject != null)
                     {
-                        var apbApccontrollers = (AirportPositionInfo)popupInfo.InfoObject;
+                        var airportInfo = (AirportPositionInfo)popupInfo.InfoObject;
                         ToolStripMenuItem item = new ToolStripMenuItem("Toggle Inbound/Outbound Flight Lines", null, OnATCContextMenuClick, "toggle_dep_dest_lines");
-                        item.Enabled = (apbApccontrollers.Operations.Inbounds.Count > 0 || apbApccontrollers.Operations.Outbounds.Count > 0);
+                        item.Enabled = (airportInfo.Operations.Inbounds.Count > 0 || airportInfo.Operations.Outbounds.Count > 0);
                         menu.Items.Add(item);
                     }
 
