@@ -20,13 +20,13 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 		private void ControllerGrid_MouseUp(Object sender, MouseEventArgs e)
 		{
 			if (e.Button != MouseButtons.Right) return;
-			var mylist = sender as DataGridView;
-			var hit = mylist.HitTest(e.X, e.Y);
+			var dgv = sender as DataGridView;
+			var hit = dgv.HitTest(e.X, e.Y);
 			if (hit.Type != DataGridViewHitTestType.Cell) return;
 
 			// The first cell holds the key into the current snapshot's controller dictionary; rows
 			// from an older snapshot that are no longer in it get no menu.
-			var key = mylist.Rows[hit.RowIndex].Cells[0].Value as String;
+			var key = dgv.Rows[hit.RowIndex].Cells[0].Value as String;
 			if (!mSnapshotManager.CurrentSnapshot.Atc.ContainsKey(key)) return;
 			var atc = mSnapshotManager.CurrentSnapshot.Atc[key];
 
@@ -64,7 +64,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 			// Moves the menu up and left so it opens just under the pointer.
 			pt.Offset(-6, -20);
 
-			cmenu.Show(mylist, pt);
+			cmenu.Show(dgv, pt);
 		}
 
 		private void FlightGrid_MouseUp(Object sender, MouseEventArgs e)
@@ -85,9 +85,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
 			// The menu's Tag was set to the controller in ControllerGrid_MouseUp; each item's Name
 			// picks the action below.
 			var atc = (sender as ToolStripMenuItem).Owner.Tag as Atc;
-			var item = (sender as ToolStripMenuItem).Name;
 
-			switch (item)
+			switch ((sender as ToolStripMenuItem).Name)
 			{
 				case "atc_details":
 					mAtcDetailsForm.Populate(atc);
