@@ -40,15 +40,15 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
         public void Populate(Atc atc)
         {
             mAtc = atc;
-            BtnShowOnMap.Enabled = mAtc.Facility != 0;
+            BtnShowOnMap.Enabled = mAtc.Facility != Facility.OBS;
             LblCallsign.Text = mAtc.Callsign;
             LblPositionName.Text = mAtc.PositionName;
             LblFrequency.Text = mAtc.Frequency;
             LblRealName.Text = mAtc.RealName + " (" + mAtc.Cid + ")";
             LblRating.Text = mAtc.Rating.ToString();
-            LblCountry.Text = (mAtc.IsUir ||  mAtc.Facility == 0) ? "N/A" : mAtc.CountryName;
-            LblFir.Text = (mAtc.IsUir ||  mAtc.Facility == 0) ? "N/A" : mAtc.FirName;
-            if (mAtc.Facility == Facility.FSS || mAtc.Facility == Facility.CTR || mAtc.Facility == 0)
+            LblCountry.Text = (mAtc.IsUir ||  mAtc.Facility == Facility.OBS) ? "N/A" : mAtc.CountryName;
+            LblFir.Text = (mAtc.IsUir ||  mAtc.Facility == Facility.OBS) ? "N/A" : mAtc.FirName;
+            if (mAtc.Facility == Facility.FSS || mAtc.Facility == Facility.CTR || mAtc.Facility == Facility.OBS)
             {
                 LblAirport.Text = "N/A";
             }
@@ -139,7 +139,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                     }
                 }
             }
-            else if (mAtc.Facility != 0)
+            else if (mAtc.Facility != Facility.OBS)
             {
                 if (mDataManager.Airports.ContainsKey(mAtc.AirportCode))
                 {
