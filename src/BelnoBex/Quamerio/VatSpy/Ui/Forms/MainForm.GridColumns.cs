@@ -585,25 +585,24 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                     // blank one, replaces the raw DateTime with a string.
                     e.FormattingApplied = true;
 
-                    // ETA uses sentinel DateTimes near DateTime.MaxValue instead of a separate
-                    // status field: MaxValue minus one hour means arrived, minus two hours means
-                    // departing, and MaxValue itself means no ETA. These comparisons are exact, so
-                    // whatever produces the values must use the same offsets. Because the
-                    // sentinels sort after every real time, ascending ETA sorting puts real times
-                    // first, then departing, then arrived, then blank rows.
-                    if (time == DateTime.MaxValue.AddHours(-1))
+                    // ETA uses Flight's sentinel DateTimes near DateTime.MaxValue instead of a
+                    // separate status field: ETA_ARRIVED (MaxValue minus one hour), ETA_DEPARTING
+                    // (minus two hours) and ETA_NONE (MaxValue itself). Because the sentinels sort
+                    // after every real time, ascending ETA sorting puts real times first, then
+                    // departing, then arrived, then blank rows.
+                    if (time == Flight.ETA_ARRIVED)
                     {
                         e.Value = @"Arrived";
                         dgv.Rows[e.RowIndex].Cells["ETA"].Style.ForeColor = Color.Red;
                         dgv.Rows[e.RowIndex].Cells["ETA"].Style.SelectionForeColor = Color.Red;
                     }
-                    else if (time == DateTime.MaxValue.AddHours(-2))
+                    else if (time == Flight.ETA_DEPARTING)
                     {
                         e.Value = @"Departing";
                         dgv.Rows[e.RowIndex].Cells["ETA"].Style.ForeColor = Color.Green;
                         dgv.Rows[e.RowIndex].Cells["ETA"].Style.SelectionForeColor = Color.Green;
                     }
-                    else if (time == DateTime.MaxValue)
+                    else if (time == Flight.ETA_NONE)
                     {
                         e.Value = @"";
                     }
