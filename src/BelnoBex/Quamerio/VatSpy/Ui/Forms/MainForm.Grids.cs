@@ -144,16 +144,16 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
                 return;
             }
 
-            // KeyValue 0x41-0x5A are the letter keys A-Z; they pass through so the jump code can
-            // be typed, and every key not allowed below is suppressed at 165.
-            if (e.KeyValue >= 0x41 && e.KeyValue <= 0x5A)
+            // The letter keys A-Z pass through so the jump code can be typed, and every key not
+            // allowed below is suppressed at the end.
+            if (e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z)
             {
                 return;
             }
 
-            // KeyValue 0x30-0x39 are the top-row digit keys 0-9; numeric keypad keys have other
-            // values and fall through to the suppression at 165.
-            if (e.KeyValue >= 0x30 && e.KeyValue <= 0x39)
+            // The top-row digit keys 0-9 pass too; numeric keypad keys are other keys and fall
+            // through to the suppression at the end.
+            if (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9)
             {
                 return;
             }

@@ -1710,14 +1710,14 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             }
 
             // Only allow numbers
-            if (e.KeyValue >= 48 && e.KeyValue <= 57)
+            if (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9)
             {
                 btnApply.Enabled = true;
                 return;
             }
 
-            // Key values 96–105 are the numeric keypad digits (Keys.NumPad0–NumPad9).
-            if (e.KeyValue >= 96 && e.KeyValue <= 105)
+            // The numeric keypad digits
+            if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
             {
                 btnApply.Enabled = true;
                 return;
