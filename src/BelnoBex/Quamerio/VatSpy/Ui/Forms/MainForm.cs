@@ -404,9 +404,9 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
             }
         }
 
-        const int WM_SYSCOMMAND = 274;
-        const int SC_MINIMIZE = 61472;
-        const int SC_RESTORE = 61728;
+        const int WM_SYSCOMMAND = 0x112;
+        const int SC_MINIMIZE = 0xF020;
+        const int SC_RESTORE = 0xF120;
 
         protected override void WndProc(ref Message m) {
             if (m.Msg == WM_SYSCOMMAND) {
