@@ -147,16 +147,16 @@ namespace BelnoBex.Quamerio.VatSpy.Config
         public bool WindowMaximized { get; set; }
 
         [XmlElement("MapFontUnstaffedATC")]
-        public SerializableFont MapFontUnstaffedAtc { get; set; } = new SerializableFont("Verdana", (float)8.0, FontStyle.Bold);
+        public SerializableFont MapFontUnstaffedAtc { get; set; } = new SerializableFont("Verdana", 8f, FontStyle.Bold);
 
         [XmlElement("MapFontStaffedATC")]
-        public SerializableFont MapFontStaffedAtc { get; set; } = new SerializableFont("Verdana", (float)8.0, FontStyle.Bold);
+        public SerializableFont MapFontStaffedAtc { get; set; } = new SerializableFont("Verdana", 8f, FontStyle.Bold);
 
-        public SerializableFont MapFontAirports { get; set; } = new SerializableFont("Verdana", (float)8.0, FontStyle.Regular);
+        public SerializableFont MapFontAirports { get; set; } = new SerializableFont("Verdana", 8f, FontStyle.Regular);
 
-        public SerializableFont MapFontAircraft { get; set; } = new SerializableFont("Verdana", (float)8.0, FontStyle.Regular);
+        public SerializableFont MapFontAircraft { get; set; } = new SerializableFont("Verdana", 8f, FontStyle.Regular);
 
-        public SerializableFont MapFontPopupText { get; set; } = new SerializableFont("Verdana", (float)8.0, FontStyle.Regular);
+        public SerializableFont MapFontPopupText { get; set; } = new SerializableFont("Verdana", 8f, FontStyle.Regular);
 
         public bool UseDefaultProxy { get; set; } = true;
 

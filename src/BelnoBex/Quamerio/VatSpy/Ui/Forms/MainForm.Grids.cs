@@ -350,7 +350,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
         {
             if (InvokeRequired)
             {
-                Invoke((MethodInvoker) ((() => RepopulateAllGrids())));
+                Invoke((MethodInvoker)(() => RepopulateAllGrids()));
                 return;
             }
             RepopulateControllersGrid();

@@ -175,8 +175,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
             TaoMain.InitializeContexts();
 
             // Set an owner-draw event handler on the favorites combobox to give some items a highlight
-            ((System.Windows.Forms.ComboBox)CboFavorites.ComboBox).DrawMode = DrawMode.OwnerDrawFixed;
-            ((System.Windows.Forms.ComboBox)CboFavorites.ComboBox).DrawItem += CboFavorites_DrawItem;
+            CboFavorites.ComboBox.DrawMode = DrawMode.OwnerDrawFixed;
+            CboFavorites.ComboBox.DrawItem += CboFavorites_DrawItem;
 
             // Mono sizes a ToolStripTextBox by its text box's preferred width, which is 0 there, so
             // the designer's 45 pixels are kept as the least width.
@@ -191,7 +191,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
         #endregion
 
         #region Event handlers
-        private void MainForm_Load(object sender, System.EventArgs e) {
+        private void MainForm_Load(object sender, EventArgs e) {
             this.Text = Application.ProductName;
 
             // Bind data to the comboboxes on the toolbar
@@ -199,18 +199,18 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
             // The combobox binds to the form's own mFavorites list, which holds header rows as
             // well, rather than binding to config. PopulateFavoritesList must reset this binding
             // after rebuilding the list.
-            _ = this.CboFavorites.ComboBox.DataSource = favoritesBindingSource;
+            this.CboFavorites.ComboBox.DataSource = favoritesBindingSource;
             this.PopulateFavoritesList();
 
             var filtersBindingSource = new BindingSource {DataSource = this.mConfig.Filters};
-            _ = this.CboFilters.ComboBox.DataSource = filtersBindingSource;
+            this.CboFilters.ComboBox.DataSource = filtersBindingSource;
             filtersBindingSource.ResetBindings(false);
             // Resetting the binding selects the first item, so the selection is cleared
             // explicitly. The last filter is restored further down by matching on name.
             this.CboFilters.SelectedIndex = -1;
 
             var mapBookmarksBindingSource = new BindingSource {DataSource = this.mConfig.MapBookmarks};
-            _ = this.CboMapBookmarks.ComboBox.DataSource = mapBookmarksBindingSource;
+            this.CboMapBookmarks.ComboBox.DataSource = mapBookmarksBindingSource;
             mapBookmarksBindingSource.ResetBindings(false);
             this.CboMapBookmarks.SelectedIndex = -1;
 
@@ -678,7 +678,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms {
             // This event may fire off the UI thread. Invoke runs the update synchronously on the
             // UI thread before returning.
             if (this.InvokeRequired) {
-                _ = this.Invoke(new MethodInvoker(() => this.SetPrevNextViewButtonStates()));
+                this.Invoke(new MethodInvoker(() => this.SetPrevNextViewButtonStates()));
                 return;
             }
 
