@@ -192,7 +192,7 @@ namespace BelnoBex.Quamerio.VatSpy.Config
                 // catch below relies on that.
                 using (var stream = new FileStream(path, FileMode.Open))
                 {
-                    var nc = (VatSpyConfig)serializer.Deserialize(stream);
+                    var loaded = (VatSpyConfig)serializer.Deserialize(stream);
 
                     foreach (var pi in GetType().GetProperties())
                     {
@@ -200,7 +200,7 @@ namespace BelnoBex.Quamerio.VatSpy.Config
                         // values.
                         if (pi.CanWrite && pi.GetCustomAttributes(typeof(XmlIgnoreAttribute), false).GetLength(0) == 0)
                         {
-                            pi.SetValue(this, pi.GetValue(nc, null), null);
+                            pi.SetValue(this, pi.GetValue(loaded, null), null);
                         }
                     }
                 }
@@ -218,12 +218,12 @@ namespace BelnoBex.Quamerio.VatSpy.Config
 
             // UTF8Encoding(false) writes no byte-order mark. The whole document is built in
             // memory, so the file is written in a single call.
-            using (var sw = new XmlTextWriter(stream, new UTF8Encoding(false)))
+            using (var writer = new XmlTextWriter(stream, new UTF8Encoding(false)))
             {
-                sw.Formatting = Formatting.Indented;
+                writer.Formatting = Formatting.Indented;
 
                 var serializer = new XmlSerializer(typeof(VatSpyConfig));
-                serializer.Serialize(sw, this);
+                serializer.Serialize(writer, this);
 
                 // Read before the writer is disposed, because disposing it also closes the memory
                 // stream.

@@ -18,9 +18,9 @@ namespace BelnoBex.Quamerio.VatSpy.Core
         /// </summary>
         protected override WebRequest GetWebRequest(Uri uri)
         {
-            WebRequest w = base.GetWebRequest(uri);
-            w.Timeout = mTimeout;
-            return w;
+            WebRequest request = base.GetWebRequest(uri);
+            request.Timeout = mTimeout;
+            return request;
         }
     }
 }

@@ -85,8 +85,8 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             foreach (FlightStatus status in mFilter.FlightStatii)
                 lstFlightStatii.SetSelected(lstFlightStatii.Items.IndexOf(status), true);
 
-            foreach(FlightType status in Enum.GetValues(typeof(FlightType)))
-                cboFlightType.Items.Add(status);
+            foreach(FlightType type in Enum.GetValues(typeof(FlightType)))
+                cboFlightType.Items.Add(type);
 
             // The boxed enum value matches the item of the same value that was added above, so a
             // selection is always made. btnSave_Click relies on this for its cast.
