@@ -67,15 +67,15 @@ namespace BelnoBex.Quamerio.VatSpy.Config {
         string LastViewedFir { get; set; }
         string LastViewedAirport { get; set; }
 
-        /// <summary>
-        /// WindowMaximized is kept apart from size and location, so LastWindowSize alone does not
-        /// say whether the window was maximised.
-        /// </summary>
         WorldPoint LastMapCenter { get; set; }
         double LastMapZoom { get; set; }
         int LastVisibleTab { get; set; }
         Point LastWindowLocation { get; set; }
         Size LastWindowSize { get; set; }
+        /// <summary>
+        /// WindowMaximized is kept apart from size and location, so LastWindowSize alone does not
+        /// say whether the window was maximised.
+        /// </summary>
         bool WindowMaximized { get; set; }
 
         SerializableFont MapFontUnstaffedAtc { get; set; }

@@ -232,8 +232,7 @@ namespace BelnoBex.Quamerio.VatSpy.Ui.Forms
             DialogResult result = input.ShowDialog(this);
             if (result == DialogResult.OK && input.Response != "")
             {
-                string response = input.Response;
-                response = response.Trim();
+                string response = input.Response.Trim();
 
                 // Duplicates are skipped, so each CID appears once in mCIDList and lstCIDs.
                 if (!mCIDList.Contains(response))
