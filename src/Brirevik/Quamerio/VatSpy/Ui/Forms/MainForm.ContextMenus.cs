@@ -505,7 +505,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
 
             foreach (var c in (popupInfo.InfoObject as AirportPositionInfo).Members)
             {
-              var atc = new ToolStripMenuItem(c.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
+              var atcItem = new ToolStripMenuItem(c.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
 
               // An Approach popup lists only APP and DEP controllers. An Airport popup lists every
               // controller except those two. An UnstaffedAirport popup lists all members.
@@ -525,9 +525,9 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
                 }
               }
 
-              atc.Tag = c;
+              atcItem.Tag = c;
 
-              menu.Items.Add(atc);
+              menu.Items.Add(atcItem);
               // The flag is set only when at least one controller was added. That way an empty
               // list does not leave two separators next to each other.
               addedSep = true;
@@ -560,10 +560,10 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
         case MapPopupType.StaffedFir:
           foreach (var c in (popupInfo.InfoObject as FirPositionInfo).Members)
           {
-            var atc = new ToolStripMenuItem(c.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
-            atc.Tag = c;
+            var atcItem = new ToolStripMenuItem(c.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
+            atcItem.Tag = c;
 
-            menu.Items.Add(atc);
+            menu.Items.Add(atcItem);
           }
 
           menu.Items.Add(new ToolStripSeparator());
@@ -578,10 +578,10 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
           {
             foreach (var c in (popupInfo.InfoObject as UirPositionInfo).Members)
             {
-              var atc = new ToolStripMenuItem(c.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
-              atc.Tag = c;
+              var atcItem = new ToolStripMenuItem(c.Callsign + " Details", null, OnATCContextMenuClick, "atc_details");
+              atcItem.Tag = c;
 
-              menu.Items.Add(atc);
+              menu.Items.Add(atcItem);
             }
 
             break;
@@ -603,20 +603,20 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
       {
         foreach (var f in (popupInfo.InfoObject as AirportPositionInfo).Operations.Arrivals)
         {
-          var flight = new ToolStripMenuItem(f.Callsign + " Details", null, OnArrDepContextMenuClick, "flight_details");
-          flight.Tag = f;
+          var flightItem = new ToolStripMenuItem(f.Callsign + " Details", null, OnArrDepContextMenuClick, "flight_details");
+          flightItem.Tag = f;
 
-          menu.Items.Add(flight);
+          menu.Items.Add(flightItem);
         }
       }
       else
       {
         foreach (var f in (popupInfo.InfoObject as AirportPositionInfo).Operations.Departures)
         {
-          var flight = new ToolStripMenuItem(f.Callsign + " Details", null, OnArrDepContextMenuClick, "flight_details");
-          flight.Tag = f;
+          var flightItem = new ToolStripMenuItem(f.Callsign + " Details", null, OnArrDepContextMenuClick, "flight_details");
+          flightItem.Tag = f;
 
-          menu.Items.Add(flight);
+          menu.Items.Add(flightItem);
         }
       }
 
