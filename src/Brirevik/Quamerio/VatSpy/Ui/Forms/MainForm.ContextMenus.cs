@@ -501,7 +501,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
           // controller list and the line toggle are skipped.
           if (popupInfo.InfoObject != null)
           {
-            bool addedSep = false;
+            bool addedAtc = false;
 
             foreach (var c in (popupInfo.InfoObject as AirportPositionInfo).Members)
             {
@@ -530,10 +530,10 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
               menu.Items.Add(atcItem);
               // The flag is set only when at least one controller was added. That way an empty
               // list does not leave two separators next to each other.
-              addedSep = true;
+              addedAtc = true;
             }
 
-            if (addedSep)
+            if (addedAtc)
             {
               menu.Items.Add(new ToolStripSeparator());
             }
