@@ -34,36 +34,36 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
             if (!mSnapshotManager.CurrentSnapshot.Atc.ContainsKey(callsign))
                 return;
 
-            var item = mSnapshotManager.CurrentSnapshot.Atc[callsign];
+            var atc = mSnapshotManager.CurrentSnapshot.Atc[callsign];
             var ctxMenu = CreateTitledContextMenu(callsign);
-            ctxMenu.Tag = item;
-            ctxMenu.Items.Add(new ToolStripMenuItem(item.Callsign + " Details", null, OnATCGridContextMenuClick, "atc_details"));
+            ctxMenu.Tag = atc;
+            ctxMenu.Items.Add(new ToolStripMenuItem(atc.Callsign + " Details", null, OnATCGridContextMenuClick, "atc_details"));
 
             // CTR and FSS get FIR entries, and other real facilities get airport entries. For a
             // UIR only "Show On Map" is offered, because details and favourites are keyed by a
             // single FIR code.
-            if (item.Facility == Facility.CTR || item.Facility == Facility.FSS)
+            if (atc.Facility == Facility.CTR || atc.Facility == Facility.FSS)
             {
-                if (!item.IsUir)
-                    ctxMenu.Items.Add(new ToolStripMenuItem(item.FirIcao + " Details", null, OnATCGridContextMenuClick, "fir_details"));
+                if (!atc.IsUir)
+                    ctxMenu.Items.Add(new ToolStripMenuItem(atc.FirIcao + " Details", null, OnATCGridContextMenuClick, "fir_details"));
 
-                ctxMenu.Items.Add(new ToolStripMenuItem("Show " + item.FirIcao + " On Map", null, OnATCGridContextMenuClick, "show_fir_on_map"));
+                ctxMenu.Items.Add(new ToolStripMenuItem("Show " + atc.FirIcao + " On Map", null, OnATCGridContextMenuClick, "show_fir_on_map"));
 
-                if (!item.IsUir)
-                    ctxMenu.Items.Add(new ToolStripMenuItem("Add " + item.FirIcao + " to Favorites", null, OnATCGridContextMenuClick, "add_favorite"));
+                if (!atc.IsUir)
+                    ctxMenu.Items.Add(new ToolStripMenuItem("Add " + atc.FirIcao + " to Favorites", null, OnATCGridContextMenuClick, "add_favorite"));
             }
-            else if (item.Facility != Facility.None)
+            else if (atc.Facility != Facility.None)
             {
-                ctxMenu.Items.Add(new ToolStripMenuItem(item.AirportCode + " Details", null, OnATCGridContextMenuClick, "apt_details"));
-                ctxMenu.Items.Add(new ToolStripMenuItem("Show " + item.AirportCode + " On Map", null, OnATCGridContextMenuClick, "show_apt_on_map"));
-                ctxMenu.Items.Add(new ToolStripMenuItem(item.AirportCode + " METAR", null, OnATCGridContextMenuClick, "metar"));
-                ctxMenu.Items.Add(new ToolStripMenuItem("Add " + item.AirportCode + " to Favorites", null, OnATCGridContextMenuClick, "add_favorite"));
+                ctxMenu.Items.Add(new ToolStripMenuItem(atc.AirportCode + " Details", null, OnATCGridContextMenuClick, "apt_details"));
+                ctxMenu.Items.Add(new ToolStripMenuItem("Show " + atc.AirportCode + " On Map", null, OnATCGridContextMenuClick, "show_apt_on_map"));
+                ctxMenu.Items.Add(new ToolStripMenuItem(atc.AirportCode + " METAR", null, OnATCGridContextMenuClick, "metar"));
+                ctxMenu.Items.Add(new ToolStripMenuItem("Add " + atc.AirportCode + " to Favorites", null, OnATCGridContextMenuClick, "add_favorite"));
             }
 
             var vsTsmi = new ToolStripMenuItem("QUAMERIO Member Stats", null, OnATCGridContextMenuClick, "quamerio_stats");
             // The stats link is disabled when the member id is empty, since the URL would carry a
             // blank id.
-            vsTsmi.Enabled = item.Cid != "";
+            vsTsmi.Enabled = atc.Cid != "";
             ctxMenu.Items.Add(vsTsmi);
 
             var pnt = e.Location;
@@ -225,8 +225,8 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
             if (!mSnapshotManager.CurrentSnapshot.Atc.ContainsKey(callsign))
                 return;
 
-            var item = mSnapshotManager.CurrentSnapshot.Atc[callsign];
-            mAtcDetailsForm.Populate(item);
+            var atc = mSnapshotManager.CurrentSnapshot.Atc[callsign];
+            mAtcDetailsForm.Populate(atc);
             if (!mAtcDetailsForm.Visible)
                 mAtcDetailsForm.Show(this);
 
