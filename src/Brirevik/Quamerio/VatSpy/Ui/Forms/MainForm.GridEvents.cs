@@ -60,11 +60,11 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
                 ctxMenu.Items.Add(new ToolStripMenuItem("Add " + atc.AirportCode + " to Favorites", null, OnATCGridContextMenuClick, "add_favorite"));
             }
 
-            var vsTsmi = new ToolStripMenuItem("QUAMERIO Member Stats", null, OnATCGridContextMenuClick, "quamerio_stats");
+            var statsItem = new ToolStripMenuItem("QUAMERIO Member Stats", null, OnATCGridContextMenuClick, "quamerio_stats");
             // The stats link is disabled when the member id is empty, since the URL would carry a
             // blank id.
-            vsTsmi.Enabled = atc.Cid != "";
-            ctxMenu.Items.Add(vsTsmi);
+            statsItem.Enabled = atc.Cid != "";
+            ctxMenu.Items.Add(statsItem);
 
             var pnt = e.Location;
             // Moves the menu up and to the left of the cursor so it opens just over the click
