@@ -36,14 +36,14 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
 
         private bool mCancelContextMenu;
 
-        private readonly Brirevik.Quamerio.VatSpy.Config.IVatSpyConfig mConfig;
+        private readonly IVatSpyConfig mConfig;
         private readonly IFormFactory mFormFactory;
 
         private bool mFormLoading = true;
 
         private Point mLastMouseLoc;
-        private readonly Brirevik.Quamerio.VatSpy.Ui.Map.IMapManager mMapManager;
-        private readonly Brirevik.Quamerio.VatSpy.Data.IDataManager mDataManager;
+        private readonly IMapManager mMapManager;
+        private readonly IDataManager mDataManager;
         private readonly Brirevik.Quamerio.VatSpy.Snapshots.ISnapshotManager mSnapshotManager;
         private bool mJustZoomed;
         private bool mPanningMap;
@@ -136,7 +136,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
         private ToolStripSeparator toolStripSeparator5;
         private ToolStripButton BtnWorldView;
 
-        public MainForm(Brirevik.Quamerio.VatSpy.Config.IVatSpyConfig config, IFormFactory formFactory, Brirevik.Quamerio.VatSpy.Ui.Map.IMapManager mapManager, Brirevik.Quamerio.VatSpy.Data.IDataManager dataManager,
+        public MainForm(IVatSpyConfig config, IFormFactory formFactory, IMapManager mapManager, IDataManager dataManager,
             Brirevik.Quamerio.VatSpy.Snapshots.ISnapshotManager snapshotManager) {
             mConfig = config;
             mFormFactory = formFactory;
@@ -181,7 +181,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms {
         }
 
         private void MainForm_Load(object sender, EventArgs e) {
-            Text = System.Windows.Forms.Application.ProductName;
+            Text = Application.ProductName;
 
             var favoritesBindingSource = new BindingSource {
                 DataSource = mFavorites
