@@ -240,7 +240,7 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
     {
       try
       {
-        System.Diagnostics.Process.Start(url);
+        Process.Start(url);
       }
       catch
       {
