@@ -67,10 +67,10 @@ namespace Brirevik.Quamerio.VatSpy.Ui.Forms
             }
 
             // Allow letters
-            if (e.KeyValue >= 65 && e.KeyValue <= 90) { return; }
+            if (e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) { return; }
 
             // Allow numbers
-            if (e.KeyValue >= 48 && e.KeyValue <= 57) { return; }
+            if (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9) { return; }
 
             // Allow special keys
             if (e.KeyCode == Keys.Back
