@@ -78,28 +78,28 @@ namespace VATSpy
             mnuExit.Text = "Exit " + Application.ProductName;
 
             #region Restore user's UI settings            
-            // Populate and bind defaults dropdown
+            // Populate and bind favorites dropdown
             // ----------------------------------------------------------------------------
-            BindingSource dataSource = new BindingSource();
-            dataSource.DataSource = mFavorites;
-            cboFavorites.ComboBox.DataSource = dataSource;
+            BindingSource favoritesSource = new BindingSource();
+            favoritesSource.DataSource = mFavorites;
+            cboFavorites.ComboBox.DataSource = favoritesSource;
             PopulateFavoritesList();
 
             // Bind the filters dropdown
             // ----------------------------------------------------------------------------
-            BindingSource source3 = new BindingSource();
-            source3.DataSource = VATSpyConfig.Instance.Filters;
-            cboFilters.ComboBox.DataSource = source3;
-            source3.ResetBindings(false);
+            BindingSource filtersSource = new BindingSource();
+            filtersSource.DataSource = VATSpyConfig.Instance.Filters;
+            cboFilters.ComboBox.DataSource = filtersSource;
+            filtersSource.ResetBindings(false);
             // The binding selects the first filter by default; clearing it means no filter is
             // active until one is restored below.
             cboFilters.SelectedIndex = -1;
 
             // Bind the map bookmarks dropdown
-            BindingSource source4 = new BindingSource();
-            source4.DataSource = VATSpyConfig.Instance.MapBookmarks;
-            cboMapBookmarks.ComboBox.DataSource = source4;
-            source4.ResetBindings(false);
+            BindingSource mapBookmarksSource = new BindingSource();
+            mapBookmarksSource.DataSource = VATSpyConfig.Instance.MapBookmarks;
+            cboMapBookmarks.ComboBox.DataSource = mapBookmarksSource;
+            mapBookmarksSource.ResetBindings(false);
             cboMapBookmarks.SelectedIndex = -1;
 
             // Restore location and size
