@@ -353,11 +353,11 @@ namespace VATSpy
                     // An empty Time Online cell keeps its default formatting.
                     if (e.Value == null)
                         break;
-                    TimeSpan hours = (TimeSpan)e.Value;
+                    TimeSpan timeOnline = (TimeSpan)e.Value;
                     // Hours come from TotalHours, so they can go past 24 and are never wrapped
                     // into days. For example, 1 day 2 h 5 min shows as "26:05". Minutes are padded
                     // to two digits.
-                    e.Value = string.Format("{0}:{1:00}", Math.Floor(hours.TotalHours), hours.Minutes);
+                    e.Value = string.Format("{0}:{1:00}", Math.Floor(timeOnline.TotalHours), timeOnline.Minutes);
                     e.FormattingApplied = true;
                     break;
                 case "Rating":
