@@ -448,18 +448,18 @@ namespace VATSpy
 
             lock (SnapshotManager.Instance.CurrentSnapshot)
             {
-                foreach (var pilot in SnapshotManager.Instance.CurrentSnapshot.ATC.Values)
+                foreach (var atc in SnapshotManager.Instance.CurrentSnapshot.ATC.Values)
                 {
                     // A UIR controller covers several countries, so it matches when any of its UIR
                     // countries is the selected one. Any other controller matches on its single
                     // country.
-                    if ((pilot.Facility != 0) && ((!pilot.IsUIR && (pilot.CountryName == mSelectedCountry)) ||
-                            (pilot.IsUIR && pilot.UIRCountryNames.Contains(mSelectedCountry))))
+                    if ((atc.Facility != 0) && ((!atc.IsUIR && (atc.CountryName == mSelectedCountry)) ||
+                            (atc.IsUIR && atc.UIRCountryNames.Contains(mSelectedCountry))))
                     {
-                        dgCountryControllers.Rows.Add(pilot.Callsign, pilot.Frequency, pilot.RealName,
-                            pilot.Rating, pilot.Facility, pilot.PositionName, pilot.TimeOnline);
+                        dgCountryControllers.Rows.Add(atc.Callsign, atc.Frequency, atc.RealName,
+                            atc.Rating, atc.Facility, atc.PositionName, atc.TimeOnline);
 
-                        if (pilot.Facility != Facility.ATIS)
+                        if (atc.Facility != Facility.ATIS)
                         {
                             atcCount++;
                         }
@@ -518,16 +518,16 @@ namespace VATSpy
 
             lock (SnapshotManager.Instance.CurrentSnapshot)
             {
-                foreach (var pilot in SnapshotManager.Instance.CurrentSnapshot.ATC.Values)
+                foreach (var atc in SnapshotManager.Instance.CurrentSnapshot.ATC.Values)
                 {
                     // A UIR controller matches when any of its FIR codes is the selected one.
-                    if ((pilot.Facility != 0) && ((!pilot.IsUIR && (pilot.FIRICAO == mSelectedFIR)) ||
-                            (pilot.IsUIR && pilot.UIRFIRICAOs.Contains(mSelectedFIR))))
+                    if ((atc.Facility != 0) && ((!atc.IsUIR && (atc.FIRICAO == mSelectedFIR)) ||
+                            (atc.IsUIR && atc.UIRFIRICAOs.Contains(mSelectedFIR))))
                     {
-                        dgFIRControllers.Rows.Add(pilot.Callsign, pilot.Frequency, pilot.RealName,
-                            pilot.Rating, pilot.Facility, pilot.PositionName, pilot.TimeOnline);
+                        dgFIRControllers.Rows.Add(atc.Callsign, atc.Frequency, atc.RealName,
+                            atc.Rating, atc.Facility, atc.PositionName, atc.TimeOnline);
 
-                        if (pilot.Facility != Facility.ATIS)
+                        if (atc.Facility != Facility.ATIS)
                         {
                             atcCount++;
                         }
@@ -598,17 +598,17 @@ namespace VATSpy
 
             lock (SnapshotManager.Instance.CurrentSnapshot)
             {
-                foreach (var pilot in SnapshotManager.Instance.CurrentSnapshot.ATC.Values)
+                foreach (var atc in SnapshotManager.Instance.CurrentSnapshot.ATC.Values)
                 {
                     // Besides controllers at the airport itself, CTR and FSS controllers of the
                     // airport's FIR are listed, because they also cover that airport.
-                    if ((pilot.Facility != 0) &&
-                        ((pilot.AirportCode == mSelectedAirport) || ((pilot.Facility == Facility.CTR || pilot.Facility == Facility.FSS) && (pilot.FIRICAO == firIcao))))
+                    if ((atc.Facility != 0) &&
+                        ((atc.AirportCode == mSelectedAirport) || ((atc.Facility == Facility.CTR || atc.Facility == Facility.FSS) && (atc.FIRICAO == firIcao))))
                     {
-                        dgAirportControllers.Rows.Add(pilot.Callsign, pilot.Frequency, pilot.RealName,
-                            pilot.Rating, pilot.Facility, pilot.PositionName, pilot.TimeOnline);
+                        dgAirportControllers.Rows.Add(atc.Callsign, atc.Frequency, atc.RealName,
+                            atc.Rating, atc.Facility, atc.PositionName, atc.TimeOnline);
 
-                        if (pilot.Facility != Facility.ATIS)
+                        if (atc.Facility != Facility.ATIS)
                         {
                             atcCount++;
                         }
