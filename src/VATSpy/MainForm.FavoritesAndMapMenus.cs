@@ -159,9 +159,9 @@ namespace VATSpy
             fav.Name = name;
             fav.Type = type;
 
-            foreach (Favorite score in VATSpyConfig.Instance.Favorites)
+            foreach (Favorite existing in VATSpyConfig.Instance.Favorites)
             {
-                if (fav.Name == score.Name)
+                if (fav.Name == existing.Name)
                 {
                     MessageBox.Show(string.Format("You've already marked this {0} as a favorite.", typeName), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
