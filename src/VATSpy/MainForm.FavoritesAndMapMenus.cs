@@ -547,7 +547,7 @@ namespace VATSpy
                 case MapPopupType.Airport:
                     if (popupInfo.InfoObject != null)
                     {
-                        bool appchGc = false;
+                        bool added = false;
                         foreach (ATC member in (popupInfo.InfoObject as AirportPositionInfo).Members)
                         {
                             ToolStripMenuItem item = new ToolStripMenuItem(member.Callsign + " Details", null, new System.EventHandler(this.OnATCContextMenuClick), "atc_details");
@@ -561,13 +561,13 @@ namespace VATSpy
                             {
                                 item.Tag = member;
                                 menu.Items.Add(item);
-                                appchGc = true;
+                                added = true;
                             }
                         }
 
                         // The separator is only added when at least one controller line was added,
                         // so no empty section is left.
-                        if (appchGc)
+                        if (added)
                             menu.Items.Add(new ToolStripSeparator());
                     }
 
