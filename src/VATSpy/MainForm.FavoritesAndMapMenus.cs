@@ -717,10 +717,10 @@ namespace VATSpy
                     this.ShowSimroutesRouteDetails(flight);
                     break;
                 case "vataware_callsign":
-                    OpenURL(string.Format("http://www.vataware.com/callsign.cfm?callsign={0}", flight.Callsign));
+                    OpenURL(string.Format(VATSpy.VATAWARE_CALLSIGN_URL_FMT, flight.Callsign));
                     break;
                 case "vataware_member":
-                    OpenURL(string.Format("http://www.vataware.com/pilot.cfm?cid={0}", flight.CID));
+                    OpenURL(string.Format(VATSpy.VATAWARE_CID_URL_FMT, flight.CID));
                     break;
                 case "quamerio_stats":
                     OpenURL(string.Format("{0}?id={1}", SnapshotManager.Instance.MemberStatsURL, flight.CID));
@@ -780,7 +780,7 @@ namespace VATSpy
                                 apt);
                     break;
                 case "vataware_apt":
-                    OpenURL(string.Format("http://www.vataware.com/airport.cfm?airport={0}", apt));
+                    OpenURL(string.Format(VATSpy.VATAWARE_APT_URL_FMT, apt));
                     break;
                 case "fir_details":
                     DoJump(apt, JumpType.FIR);

@@ -187,10 +187,10 @@ namespace VATSpy
                         AddFavorite("airport", atc.AirportCode + " - " + DataManager.Instance.GetAirportName(atc.AirportCode), FavoriteType.Airport, atc.AirportCode);
                     break;
                 case "vataware_apt":
-                    OpenURL(String.Format("http://www.vataware.com/airport.cfm?airport={0}", atc.AirportCode));
+                    OpenURL(String.Format(VATSpy.VATAWARE_APT_URL_FMT, atc.AirportCode));
                     break;
                 case "vataware_member":
-                    OpenURL(String.Format("http://www.vataware.com/pilot.cfm?cid={0}", atc.CID));
+                    OpenURL(String.Format(VATSpy.VATAWARE_CID_URL_FMT, atc.CID));
                     break;
                 case "quamerio_stats":
                     // The member stats base address comes from the snapshot manager, not from a
