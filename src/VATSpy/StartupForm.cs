@@ -17,7 +17,7 @@ namespace VATSpy
         private void StartupForm_Load(object sender, EventArgs e)
         {
             this.ClientSize = new System.Drawing.Size(this.BackgroundImage.Width, this.BackgroundImage.Height);
-            this.lblVersion.Text = string.Format("Ver {0}{1}", Assembly.GetExecutingAssembly().GetName().Version, "");
+            this.lblVersion.Text = string.Format("Ver {0}{1}", Assembly.GetExecutingAssembly().GetName().Version, VATSpy.BETA_VERSION_SUFFIX);
         }
 
         /// <summary>
