@@ -159,9 +159,9 @@ namespace VATSpy
                 return false;
             }
 
-            // This flag records only the callsign pattern result, despite its name; the CID result
-            // is kept separately in matchesCID.
-            bool matchesCallsignAndCID = false;
+            // This flag records only the callsign pattern result; the CID result is kept
+            // separately in matchesCID.
+            bool matchesCallsign = false;
             bool callsignItemsExist = false;
             bool CIDItemsExist = false;
 
@@ -181,14 +181,14 @@ namespace VATSpy
 
                     if (Regex.IsMatch(atc.Callsign, pattern, RegexOptions.IgnoreCase))
                     {
-                        matchesCallsignAndCID = true;
+                        matchesCallsign = true;
                         break;
                     }
                 }
 
                 // In "and" mode, a callsign miss rejects at once. An empty pattern list is
                 // skipped, so with only CIDs set the CID check decides on its own.
-                if (mCallsignsAndCIDs && !matchesCallsignAndCID)
+                if (mCallsignsAndCIDs && !matchesCallsign)
                 {
                     return false;
                 }
@@ -217,7 +217,7 @@ namespace VATSpy
             // to match.
             if (!mCallsignsAndCIDs)
             {
-                if (callsignItemsExist && CIDItemsExist && !matchesCallsignAndCID && !matchesCID)
+                if (callsignItemsExist && CIDItemsExist && !matchesCallsign && !matchesCID)
                 {
                     return false;
                 }
@@ -227,7 +227,7 @@ namespace VATSpy
                     return false;
                 }
 
-                if (callsignItemsExist && !CIDItemsExist && !matchesCallsignAndCID)
+                if (callsignItemsExist && !CIDItemsExist && !matchesCallsign)
                 {
                     return false;
                 }
@@ -262,7 +262,7 @@ namespace VATSpy
                 return false;
             }
 
-            bool matchesCallsignAndCID = false;
+            bool matchesCallsign = false;
             bool callsignItemsExist = false;
             bool CIDItemsExist = false;
 
@@ -281,12 +281,12 @@ namespace VATSpy
 
                     if (Regex.IsMatch(flight.Callsign, pattern, RegexOptions.IgnoreCase))
                     {
-                        matchesCallsignAndCID = true;
+                        matchesCallsign = true;
                         break;
                     }
                 }
 
-                if (mCallsignsAndCIDs && !matchesCallsignAndCID)
+                if (mCallsignsAndCIDs && !matchesCallsign)
                 {
                     return false;
                 }
@@ -311,7 +311,7 @@ namespace VATSpy
 
             if (!mCallsignsAndCIDs)
             {
-                if (callsignItemsExist && CIDItemsExist && !matchesCallsignAndCID && !matchesCID)
+                if (callsignItemsExist && CIDItemsExist && !matchesCallsign && !matchesCID)
                 {
                     return false;
                 }
@@ -321,7 +321,7 @@ namespace VATSpy
                     return false;
                 }
 
-                if (callsignItemsExist && !CIDItemsExist && !matchesCallsignAndCID)
+                if (callsignItemsExist && !CIDItemsExist && !matchesCallsign)
                 {
                     return false;
                 }
