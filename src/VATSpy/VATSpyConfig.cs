@@ -525,7 +525,7 @@ namespace VATSpy
             catch (Exception exc)
             {
                 // The message goes on the object Load was called on, which may no longer be
-                // Instance once line 460 has run. A missing folder raises
+                // Instance once the deserialized copy has replaced it. A missing folder raises
                 // DirectoryNotFoundException, not FileNotFoundException, so it ends up here and
                 // returns false.
                 mError = exc.Message;
