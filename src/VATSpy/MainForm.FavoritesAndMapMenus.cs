@@ -300,7 +300,7 @@ namespace VATSpy
             {
                 // Process.Start hands the URL to the shell; any failure to open it is ignored
                 // without a message.
-                System.Diagnostics.Process.Start(url);
+                Process.Start(url);
             }
             catch { }
         }
