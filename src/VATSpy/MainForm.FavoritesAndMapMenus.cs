@@ -159,9 +159,9 @@ namespace VATSpy
             fav.Name = name;
             fav.Type = type;
 
-            foreach (Favorite score in VATSpyConfig.Instance.Favorites)
+            foreach (Favorite existing in VATSpyConfig.Instance.Favorites)
             {
-                if (fav.Name == score.Name)
+                if (fav.Name == existing.Name)
                 {
                     MessageBox.Show(string.Format("You've already marked this {0} as a favorite.", typeName), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -300,7 +300,7 @@ namespace VATSpy
             {
                 // Process.Start hands the URL to the shell; any failure to open it is ignored
                 // without a message.
-                System.Diagnostics.Process.Start(url);
+                Process.Start(url);
             }
             catch { }
         }
@@ -547,7 +547,7 @@ namespace VATSpy
                 case MapPopupType.Airport:
                     if (popupInfo.InfoObject != null)
                     {
-                        bool appchGc = false;
+                        bool added = false;
                         foreach (ATC member in (popupInfo.InfoObject as AirportPositionInfo).Members)
                         {
                             ToolStripMenuItem item = new ToolStripMenuItem(member.Callsign + " Details", null, new System.EventHandler(this.OnATCContextMenuClick), "atc_details");
@@ -561,13 +561,13 @@ namespace VATSpy
                             {
                                 item.Tag = member;
                                 menu.Items.Add(item);
-                                appchGc = true;
+                                added = true;
                             }
                         }
 
                         // The separator is only added when at least one controller line was added,
                         // so no empty section is left.
-                        if (appchGc)
+                        if (added)
                             menu.Items.Add(new ToolStripSeparator());
                     }
 
@@ -717,10 +717,10 @@ namespace VATSpy
                     this.ShowSimroutesRouteDetails(flight);
                     break;
                 case "vataware_callsign":
-                    OpenURL(string.Format("http://www.vataware.com/callsign.cfm?callsign={0}", flight.Callsign));
+                    OpenURL(string.Format(VATSpy.VATAWARE_CALLSIGN_URL_FMT, flight.Callsign));
                     break;
                 case "vataware_member":
-                    OpenURL(string.Format("http://www.vataware.com/pilot.cfm?cid={0}", flight.CID));
+                    OpenURL(string.Format(VATSpy.VATAWARE_CID_URL_FMT, flight.CID));
                     break;
                 case "quamerio_stats":
                     OpenURL(string.Format("{0}?id={1}", SnapshotManager.Instance.MemberStatsURL, flight.CID));
@@ -780,7 +780,7 @@ namespace VATSpy
                                 apt);
                     break;
                 case "vataware_apt":
-                    OpenURL(string.Format("http://www.vataware.com/airport.cfm?airport={0}", apt));
+                    OpenURL(string.Format(VATSpy.VATAWARE_APT_URL_FMT, apt));
                     break;
                 case "fir_details":
                     DoJump(apt, JumpType.FIR);
